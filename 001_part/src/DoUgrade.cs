@@ -1,0 +1,114 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DoUgrade : MonoBehaviour
+{
+	public UpgradeType upType;
+	public Bot bot;
+	// For moving he slider	
+	public Transform botTransform;
+	public PackedSprite botAnim;
+		
+	public Transform upgradeEffect;
+	
+	public void objectTapped(FightGUIScript gui)
+	{ 
+		Debug.Log("Upgrading");
+		
+		int grade = 0;
+		
+		switch(upType)
+		{
+			case UpgradeType.Health:
+			
+				grade = gui.botGradeHealth[bot.id-1];
+			
+			// If we can buy it ...
+		 	if (grade < 3 && gui.currentMoney >= bot.upHealth[grade])
+			{							
+				// Buy it
+				gui.setMoney(gui.currentMoney - bot.upHealth[grade]);
+				
+				// Up bot grade
+				gui.botGradeHealth[bot.id-1]++;				
+				
+				// PLay sound 'grade up'
+				gui.playSndGradeHealth();								
+				
+				// little hack for instantiated objects
+				fixAlreadyCreated(gui);
+			}
+			
+			break;
+			
+			case UpgradeType.Damage:
+				grade = gui.botGradeDamage[bot.id-1];
+				
+			// If we can buy it ...
+		 	if (grade < 3 && gui.currentMoney >= bot.upDamage[grade])
+			{							
+				// Buy it
+				gui.setMoney(gui.currentMoney - bot.upDamage[grade]);
+				
+				// Up bot grade
+				gui.botGradeDamage[bot.id-1]++;
+				
+				// PLay sound 'grade up'
+				gui.playSndGradeDamage();
+					
+				// little hack for instantiated objects
+				fixAlreadyCreated(gui);
+			}
+			
+			break;
+		}
+	}
+	
+	public void fixAlreadyCreated(FightGUIScript gui)
+	{
+		// Update all created bots of this kind
+		GameObject[] bots = GameObject.FindGameObjectsWithTag("Bot");
+		
+		Bot tmpBots;
+		
+		Transform upEff;
+	
+		foreach (var ua in bots)
+		{
+			tmpBots = (Bot)ua.GetComponent(typeof(Bot));
+			
+			if (tmpBots.id == bot.id)
+			{
+				tmpBots.curGradeDamage = gui.botGradeDamage[bot.id-1];
+				tmpBots.curGradeHealth = gui.botGradeHealth[bot.id-1];
+			
+				BotManager manager = (BotManager)ua.GetComponent(typeof(BotManager));
+			
+				manager.curHealth = (int) (tmpBots.hp * Bot.grade[tmpBots.curGradeHealth]);
+			
+				// Start FX
+				upEff = null;
+					
+				// Instatiate spark			
+				upEff = (Transform)Object.Instantiate(upgradeEffect, ua.transform.position + new Vector3(botAnim.width/2, 0, -1), Quaternion.identity);
+				
+				upEff.parent = ua.transform;
+				
+				switch(upType)
+				{
+					case UpgradeType.Health:
+					((PackedSprite)upEff.gameObject.GetComponent(typeof(PackedSprite))).PlayAnim ("health");						
+					break;
+					
+					case UpgradeType.Damage:
+					((PackedSprite)upEff.gameObject.GetComponent(typeof(PackedSprite))).PlayAnim ("damage");
+					break;				
+				}			
+				
+				// End FX	
+				
+				Debug.Log("Health " + manager.curHealth);
+			}
+		}
+	}
+}

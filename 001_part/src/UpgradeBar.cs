@@ -1,0 +1,142 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class UpgradeBar : MonoBehaviour {
+	
+	public GameObject damageObj;
+	public GameObject healthObj;
+	public PackedSprite damageAnim;
+	public PackedSprite healthAnim;
+	
+	public Transform parentTransform;
+	public PackedSprite parentAnim;
+
+	public Bot bot;
+	public HealthBar hb;
+
+	private FightGUIScript fightFace;
+
+	private int space = 10;
+	private int heightSpace = 50;
+	
+	private bool inited = false;
+	private float money;
+
+	public virtual void Update() {
+		if(hb.botManager.isDead) {
+			Destroy(gameObject);
+			return;
+		}
+		if(!inited){
+			if(hb.inited){
+				fightFace = ((FightGUIScript)GameObject.FindWithTag("GameManager").GetComponent(typeof(FightGUIScript)));
+				
+				damageObj.active = true;
+				Vector3 damagePos = damageObj.transform.position;
+				damagePos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+				damageObj.transform.position = damagePos;
+				
+				healthObj.active = true;
+				Vector3 healthPos = healthObj.transform.position;
+				healthPos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+				healthObj.transform.position = healthPos;
+				
+				damageObj.active = false;
+				healthObj.active = false;
+				
+				if(fightFace.ourTeam == bot.team){
+					money = fightFace.currentMoney;
+					int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
+					int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
+					bool hidden = false;
+					bool didden = false;
+					
+					if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) hidden = true;
+					if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) didden = true;
+								
+					if(hidden && (didden == true)) {
+						damageObj.active = true;
+						damagePos = damageObj.transform.position;
+						damagePos.x = ((parentTransform.position.x + parentAnim.width / 2) + (space + damageAnim.width) / 2);
+						damageObj.transform.position = damagePos;
+						damagePos = damageObj.transform.position;
+						damagePos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+						damageObj.transform.position = damagePos;
+						
+						healthObj.active = true;
+						healthPos = healthObj.transform.position;
+						healthPos.x = ((parentTransform.position.x + parentAnim.width / 2) - (space + healthAnim.width) / 2);
+						healthObj.transform.position = healthPos;
+						healthPos = healthObj.transform.position;
+						healthPos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+						healthObj.transform.position = healthPos;
+					} else {
+						if(hidden){
+							damageObj.active = false;
+							healthObj.active = true;
+							healthPos = healthObj.transform.position;
+							healthPos.x = ((parentTransform.position.x + parentAnim.width / 2));
+							healthObj.transform.position = healthPos;
+							healthPos = healthObj.transform.position;
+							healthPos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+							healthObj.transform.position = healthPos;
+						}
+						if(didden){
+							damageObj.active = true;
+							damagePos = damageObj.transform.position;
+							damagePos.x = ((parentTransform.position.x + parentAnim.width / 2));
+							damageObj.transform.position = damagePos;
+							damagePos = damageObj.transform.position;
+							damagePos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
+							damageObj.transform.position = damagePos;
+							healthObj.active = false;
+						}
+					}
+				}
+				inited = true;
+			}
+		}else{
+			if(fightFace.ourTeam == bot.team && money != fightFace.currentMoney){
+				damageObj.active = false;
+				healthObj.active = false;
+				money = fightFace.currentMoney;
+				int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
+				int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
+				bool hidden = false;
+				bool didden = false;
+				
+				if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) hidden = true;
+				if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) didden = true;
+				
+				if(hidden && (didden == true)) {
+					damageObj.active = true;
+					Vector3 damagePos = damageObj.transform.position;
+					damagePos.x = ((parentTransform.position.x + hb.parentWidth / 2) + (space + damageAnim.width) / 2);
+					damageObj.transform.position = damagePos;
+					
+					healthObj.active = true;
+					Vector3 healthPos = healthObj.transform.position;
+					healthPos.x = ((parentTransform.position.x + hb.parentWidth / 2) - (space + healthAnim.width) / 2);
+					healthObj.transform.position = healthPos;
+				} else{
+					if(hidden){
+						damageObj.active = false;
+						healthObj.active = true;
+						Vector3 healthPos = healthObj.transform.position;
+						healthPos.x = ((parentTransform.position.x + hb.parentWidth / 2));
+						healthObj.transform.position = healthPos;
+					}
+					if(didden){
+						damageObj.active = true;
+						Vector3 damagePos = damageObj.transform.position;
+						damagePos.x = ((parentTransform.position.x + hb.parentWidth / 2));
+						damageObj.transform.position = damagePos;
+						healthObj.active = false;
+					}
+				}
+			}
+		}
+	}
+
+}
