@@ -2,6 +2,18 @@ using System;
 using UnityEngine;
 
 [Serializable]
+public enum BulletType {Parabolic, Sky}
+
+[Serializable]
+public enum Speed {fast, slow, average}
+
+[Serializable]
+public enum LevelState {Complite, Avalable, NA, ALREADY_COMPLITED = Complite, CAN_BE_PLAYED = Avalable, NOT_AVALABLE = NA}
+
+[Serializable]
+public enum UpgradeType {Health, Damage}
+
+[Serializable]
 public class Bot : MonoBehaviour
 {
 	public static float[] grade = new float[]

@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class SettingsManager : MonoBehaviour
 {
+    public static int isSound;
+
     static SettingsManager()
     {
         isSound = 1;
