@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		internal static void RequestLoad(int index, string name)
 		{
-			if (index < 0 || index >= scenes.Count)
+			if (index < 0 || index >= scenes.Count || scenes[index].Value == null)
 				Debug.LogError("Level '" + name + "' (" + (name == null ? index : -1) + ") couldn't be loaded because it has not been added to the build settings.");
 			else
 				pendingLoad = index;
@@ -95,6 +95,7 @@ namespace UnityEngine
 		}
 
 		public static GameObject[] Objects() { return Live().ToArray(); }
+		public static GUIControl[] Controls() { return GUI.controls.ToArray(); }
 		internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.prefab && g.activeInHierarchy); }
 		static IEnumerable<MonoBehaviour> Behaviours() { return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.destroyed).ToList(); }
 
