@@ -26,6 +26,9 @@ namespace UnityEngine
 		// Each test starts the engine afresh with its own PlayerPrefs file.
 		public static void Reset(string playerPrefsFile)
 		{
+			foreach (GameObject g in objects.ToList())
+				foreach (Component c in g.components)
+					c.destroyed = g.destroyed = true;
 			objects.Clear();
 			toDestroy.Clear();
 			input.Clear();
@@ -81,7 +84,7 @@ namespace UnityEngine
 		internal static void RequestLoad(int index, string name)
 		{
 			if (index < 0 || index >= scenes.Count || scenes[index].Value == null)
-				Debug.LogError("Level '" + name + "' (" + (name == null ? index : -1) + ") couldn't be loaded because it has not been added to the build settings.");
+				Debug.LogError("Level '" + (name ?? (index >= 0 && index < scenes.Count ? scenes[index].Key : "")) + "' (" + index + ") couldn't be loaded because it has not been added to the build settings.");
 			else
 				pendingLoad = index;
 		}
