@@ -87,7 +87,7 @@ public class Curve : IDisposable {
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(curveController.
+			UnityEngine.Object.DestroyImmediate(curveController.
 				transform.GetChild(indexOfPoint).gameObject);
 			if (refreshCarve)
 			{
@@ -150,7 +150,7 @@ public class Curve : IDisposable {
 	
 	public int GetNearestCurveSmoothPoint(float position)
 	{
-		float smoothPointRatio				=(1/curveController.wayPoints.Length);
+		float smoothPointRatio				=(1f/curveController.wayPoints.Length);
 		
 		return (int)(position*smoothPointRatio);
 	}
