@@ -18,6 +18,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static int loadedLevel = -1;
 		internal static string loadedLevelName = "";
+		internal static int frame;
 		static bool building;
 		static int pendingLoad = -1;
 		static readonly List<Object> toDestroy = new List<Object>();
@@ -39,6 +40,7 @@ namespace UnityEngine
 			PlayerPrefs.Open(playerPrefsFile);
 			Application.logCallback = null;
 			Application.platform = RuntimePlatform.WindowsPlayer;
+			Application.isPlaying = true;
 		}
 
 		public static void Load(string name)
@@ -133,6 +135,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			frame++;
 			Time.Step();
 			Input.Clear();
 			if (input.Count > 0)
@@ -153,9 +156,10 @@ namespace UnityEngine
 			foreach (var b in Behaviours())
 				if (b.started && b.enabled && !b.destroyed)
 					Call(b, "Update");
+			// A coroutine goes on from the frame after the one it started in.
 			foreach (var b in Behaviours())
 				foreach (var c in b.coroutines.ToList())
-					if (b.coroutines.Contains(c) && !Run(b, c))
+					if (b.coroutines.Contains(c) && c.frame != frame && !Run(b, c))
 						b.coroutines.Remove(c);
 			GUI.BeginFrame();
 			foreach (var b in Behaviours())

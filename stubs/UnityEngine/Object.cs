@@ -148,6 +148,7 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal IEnumerator routine;
+		internal int frame;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -157,7 +158,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine { routine = routine };
+			var c = new Coroutine { routine = routine, frame = Host.frame };
 			if (routine.MoveNext())
 				coroutines.Add(c);
 			return c;
