@@ -23,6 +23,7 @@ public class WallManager : MonoBehaviour {
 		curHealth = tower.hp;
 		numAnims = anim.States.Length;
 		fightGUI = ((FightGUIScript)GameObject.FindWithTag("GameManager").GetComponent(typeof(FightGUIScript)));
+		soundSources = GameObject.FindGameObjectsWithTag("Sound");
 	}
 	
 	public virtual void Hit(Vector3 value) {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Scenes in build order; a fight level without a builder can't be loaded yet.
+	// Scenes in build order; the fight levels are built in FightScenes.cs.
 	public static void Register()
 	{
 		Host.scenes.Clear();
@@ -28,7 +28,6 @@ public static partial class Scenes
 
 	static void Add(string name, Action build) { Host.scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 	static Resolution Mode(int width, int height) { return new Resolution { width = width, height = height, refreshRate = 60 }; }
-	static Action Fight(string name) { return null; }
 
 	public static Texture2D Tex(string name, int width, int height)
 	{
