@@ -28,17 +28,17 @@ public static partial class Scenes
 	// the briefing and the task.
 	static readonly (string name, int money, float spawnEvery, int[] chances, string brief, string task)[] levels =
 	{
-		("1_1", 150, 5, new[] { 80, 20, 0, 0 }, "Goblins have raised a tower on our border. Send the knights.", "Destroy the enemy tower"),
-		("1_2", 150, 5, new[] { 60, 40, 0, 0 }, "The goblins carry gold. Take it from them.", "Collect 5 coins"),
-		("1_3", 160, 5, new[] { 50, 30, 20, 0 }, "Their scouts watch our camp.", "Kill 3 goblins"),
-		("1_4", 200, 5, new[] { 50, 30, 20, 0 }, "Our archers gather at the gate.", "Build 5 archers"),
-		("1_5", 200, 4.5f, new[] { 40, 30, 20, 10 }, "A storm of fire is ours to call.", "Cast the mass spell twice"),
-		("1_6", 220, 4.5f, new[] { 40, 30, 20, 10 }, "Train the knights before the trolls come.", "Upgrade the knights' health and damage"),
-		("1_7", 200, 4, new[] { 40, 30, 20, 10 }, "The horde is coming. Hold the line.", "Hold out until the clock runs out"),
-		("1_8", 200, 4, new[] { 30, 30, 25, 15 }, "Thin their ranks.", "Kill 4 enemies"),
-		("1_9", 220, 4, new[] { 30, 30, 25, 15 }, "The war chest is empty.", "Save up 300 coins"),
-		("1_10", 220, 4, new[] { 25, 25, 25, 25 }, "The goblins stole the sweets of the feast.", "Bring home 3 sweets"),
-		("2_1", 250, 3.5f, new[] { 25, 25, 25, 25 }, "The second front: the trolls' fortress.", "Destroy the enemy tower"),
+		("1_1", 300, 7, new[] { 80, 20, 0, 0 }, "Goblins have raised a tower on our border. Send the knights.", "Destroy the enemy tower"),
+		("1_2", 300, 6.5f, new[] { 60, 40, 0, 0 }, "The goblins carry gold. Take it from them.", "Collect 5 coins"),
+		("1_3", 300, 6.5f, new[] { 50, 30, 20, 0 }, "Their scouts watch our camp.", "Kill 3 goblins"),
+		("1_4", 350, 6, new[] { 50, 30, 20, 0 }, "Our archers gather at the gate.", "Build 5 archers"),
+		("1_5", 350, 6, new[] { 40, 30, 20, 10 }, "A storm of fire is ours to call.", "Cast the mass spell twice"),
+		("1_6", 350, 6, new[] { 40, 30, 20, 10 }, "Train the knights before the trolls come.", "Upgrade the knights' health and damage"),
+		("1_7", 350, 5.5f, new[] { 40, 30, 20, 10 }, "The horde is coming. Hold the line.", "Hold out until the clock runs out"),
+		("1_8", 350, 5.5f, new[] { 30, 30, 25, 15 }, "Thin their ranks.", "Kill 4 enemies"),
+		("1_9", 200, 5.5f, new[] { 30, 30, 25, 15 }, "The war chest is empty.", "Save up 400 coins"),
+		("1_10", 400, 5, new[] { 25, 25, 25, 25 }, "The goblins stole the sweets of the feast.", "Bring home 3 sweets"),
+		("2_1", 400, 5, new[] { 25, 25, 25, 25 }, "The second front: the trolls' fortress.", "Destroy the enemy tower"),
 	};
 
 	static Action Fight(string name) { return () => BuildFight(levels.First(l => l.name == name)); }
@@ -149,20 +149,20 @@ public static partial class Scenes
 		for (int i = 0; i < 2; i++)
 		{
 			grades[i].type = i == 0 ? GradeType.health : GradeType.damage;
-			grades[i].firstGrade = 8 + 4 * i;
-			grades[i].gradeEvery = 16;
+			grades[i].firstGrade = 30 + 10 * i;
+			grades[i].gradeEvery = 40;
 			grades[i].upgradeEffect = effect.transform;
 		}
 		var caster = spawner.GetComponent<SpellCaster>();
 		caster.spell = SpellTemplate("EnemySpell", true).gameObject;
 		caster.fightGui = gui;
 		caster.team = 2;
-		caster.firstCast = 10;
-		caster.castEvery = 20;
+		caster.firstCast = 15;
+		caster.castEvery = 30;
 		var turretSpawn = spawner.GetComponent<TuretSpawn>();
 		turretSpawn.turet = TurretTemplate("EnemyTurret", 2, BulletType.Sky, explosion).gameObject;
 		turretSpawn.spawn = Obj("EnemyTurretPlace", null, 2550, Ground).transform;
-		turretSpawn.timeSec = 6;
+		turretSpawn.timeSec = 10;
 
 		// The mission: met, it ends the level as won.
 		var mission = Obj("Mission", null, 0, 0);
@@ -209,7 +209,7 @@ public static partial class Scenes
 			case "1_9":
 				var save = mission.AddComponent<WonLevel9>();
 				save.fightFace = gui;
-				save.money = 300;
+				save.money = 400;
 				break;
 			case "1_10":
 				var sweets = mission.AddComponent<DelightsWinCheck>();
