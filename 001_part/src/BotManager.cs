@@ -162,7 +162,7 @@ public class BotManager : MonoBehaviour
 					{
 						collidingGameObject.RemoveAt(0);
 				
-						needToCheckIfRayCast = true;
+						needToCheckIfRayCast = collidingGameObject.length >= 1;
 					}
 				}
 				
