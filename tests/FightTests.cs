@@ -270,6 +270,8 @@ public class FightTests : EngineTest
 		Live("EnemySpawner")[0].GetComponent<BotFabric>().deltaT = 1000;
 		for (int i = 0; i < 3; i++)
 			Spawn(gui.avalableBots[3], 2200 - 110 * i).GetComponent<BotManager>().stopTime = 1000;
+		// A knight at the wall fights it until it falls.
+		Spawn(gui.avalableBots[0], 2350).GetComponent<BotManager>().stopTime = 1000;
 		Host.Frames(150);
 		Assert.True(manager.curHealth < 400);
 		Assert.True(wall.GetComponentsInChildren<HealthBarWall>()[0].middleAnim.width < 120);
