@@ -161,12 +161,11 @@ public class MenuTests : EngineTest
 		Assert.Equal(0.5f, frame.localScale.x);
 		Assert.NotNull(Live("Frame2"));
 		Host.Frames(360);
-		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(Host.scenes.FindIndex(s => s.Key == "IntroComix") + 1, Loading.levelID);
+		Assert.Equal("1_1", Application.loadedLevelName);
 
 		Host.Load("IntroComix");
 		Host.Click(10, 10);
-		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal("1_1", Application.loadedLevelName);
 		Host.Load("Final");
 		Host.Frames(95);
 		Assert.Equal("Final", Application.loadedLevelName);
