@@ -18,13 +18,11 @@ namespace UnityEngine
 		const float Frame = 0.02f;
 		public static float timeScale { get; set; } = 1;
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		internal static void Reset() { timeScale = 1; deltaTime = 0; time = 0; }
+		internal static void Reset() { timeScale = 1; deltaTime = 0; }
 		internal static void Step()
 		{
 			deltaTime = Frame * timeScale;
-			time += deltaTime;
 			realtimeSinceStartup += Frame;
 		}
 	}
@@ -92,7 +90,6 @@ namespace UnityEngine
 		{
 			return Values().TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
 		}
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static void SetInt(string key, int value)
 		{
 			Values()[key] = value.ToString();
@@ -125,7 +122,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}

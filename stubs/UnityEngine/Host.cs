@@ -320,7 +320,7 @@ namespace UnityEngine
 			b.coroutines.Clear();
 		}
 
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
@@ -329,11 +329,8 @@ namespace UnityEngine
 			foreach (var pair in map.ToList())
 				if (pair.Key is Component from && !(from is Transform))
 					CopyFields(from, pair.Value, from.GetType(), map);
-			if (position.HasValue)
-			{
-				clone.transform.position = position.Value;
-				clone.transform.rotation = rotation.Value;
-			}
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
 			Activated(clone);
 			return map[original];
 		}

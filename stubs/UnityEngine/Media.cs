@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public int cullingMask = -1;
 		public float[] layerCullDistances = new float[32];
