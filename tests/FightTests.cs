@@ -10,7 +10,6 @@ public class FightTests : EngineTest
 	void Start(string level)
 	{
 		Random.seed = 7;
-		Scenes.Register();
 		Host.Load(level);
 		Host.Frames(1);
 		gui = GameObject.FindWithTag("GameManager").GetComponent<FightGUIScript>();
@@ -34,7 +33,6 @@ public class FightTests : EngineTest
 		manager.enabled = false;
 		return manager;
 	}
-	static bool Drawn(string texture) { return Host.Controls().Any(c => c.texture == texture); }
 	static string Playing(GameObject go) { var s = go.GetComponent<PackedSprite>(); return s.IsAnimating() ? s.animations[s.CurAnimIndex].name : null; }
 
 	// A click on a point of the world, through the camera.
@@ -49,7 +47,6 @@ public class FightTests : EngineTest
 	[Fact]
 	public void Job7_BriefingPauseRestartAndDrag()
 	{
-		Scenes.Register();
 		Host.Load("1_1");
 		Host.Frames(2);
 		Assert.Contains(Host.Controls(), c => c.text == "Destroy the enemy tower");
@@ -66,10 +63,10 @@ public class FightTests : EngineTest
 
 		Click(864, 45);
 		Assert.False(move.enabled);
-		Assert.True(Drawn("main") && Drawn("brifingBG"));
+		Assert.True(Drawn("main") != null && Drawn("brifingBG") != null);
 		Click(308, 682);
 		Assert.True(move.enabled);
-		Assert.False(Drawn("brifingBG"));
+		Assert.Null(Drawn("brifingBG"));
 
 		Click(864, 45);
 		Click(716, 682);
@@ -92,7 +89,7 @@ public class FightTests : EngineTest
 		Click(60, 700);
 		Assert.Equal(280, gui.currentMoney);
 		Assert.Contains(Host.Controls(), c => c.texture == "Knight" && c.kind == "Label");
-		Assert.True(Drawn("botNA"));
+		Assert.NotNull(Drawn("botNA"));
 		Host.Frames(100);
 		Assert.Contains(Host.Controls(), c => c.texture == "Knight" && c.kind == "Button");
 		gui.setMoney(10);
@@ -307,7 +304,7 @@ public class FightTests : EngineTest
 		Assert.InRange(Time.timeScale, 0.2f, 0.9f);
 		Host.Frames(60);
 		Assert.Equal(0, Time.timeScale);
-		Assert.True(gui.showLevelCompl && Drawn("compliteBG") && Drawn("back") && Drawn("restart") && Drawn("ok"));
+		Assert.True(gui.showLevelCompl && Drawn("compliteBG") != null && Drawn("back") != null && Drawn("restart") != null && Drawn("ok") != null);
 		Assert.Equal(2, Host.Controls().Count(c => c.texture == "skullIcon"));
 		Click(866, 682);
 		Host.Frames(2);
@@ -327,8 +324,8 @@ public class FightTests : EngineTest
 		Assert.Equal(1, gui.wonTeam);
 		Assert.Equal("loose", Live("Sound1")[0].GetComponent<AudioSource>().clip.name);
 		Host.Frames(80);
-		Assert.True(Drawn("failedBG"));
-		Assert.False(Drawn("ok"));
+		Assert.NotNull(Drawn("failedBG"));
+		Assert.Null(Drawn("ok"));
 		Assert.Equal(LevelState.NA, Saver.isAvalableLevel(1, 1));
 		NoExceptions();
 	}
