@@ -152,19 +152,18 @@ namespace UnityEngine
 					width = o.value;
 				else if (o.kind == "Height" || o.kind == "MinHeight")
 					height = o.value;
-			var r = new Rect(0, 0, width, height);
-			Advance(ref r);
+			Group g = Top();
+			var r = new Rect(g.origin.x + g.cursor.x, g.origin.y + g.cursor.y, width, height);
+			Move(g, width, height);
 			return r;
 		}
 
-		static void Advance(ref Rect r)
+		// The innermost layout group, a vertical one at the origin when none is open.
+		static Group Top()
 		{
 			if (Current.layout.Count == 0)
 				Current.layout.Push(new Group());
-			Group g = Current.layout.Peek();
-			r.x = g.origin.x + g.cursor.x;
-			r.y = g.origin.y + g.cursor.y;
-			Move(g, r.width, r.height);
+			return Current.layout.Peek();
 		}
 
 		static void Move(Group g, float width, float height)
@@ -183,9 +182,7 @@ namespace UnityEngine
 
 		internal static void BeginLayoutGroup(bool horizontal)
 		{
-			if (Current.layout.Count == 0)
-				Current.layout.Push(new Group());
-			Group parent = Current.layout.Peek();
+			Group parent = Top();
 			Current.layout.Push(new Group { origin = parent.origin + parent.cursor, horizontal = horizontal });
 		}
 
@@ -198,9 +195,7 @@ namespace UnityEngine
 
 		internal static void Space(float pixels)
 		{
-			if (Current.layout.Count == 0)
-				Current.layout.Push(new Group());
-			Group g = Current.layout.Peek();
+			Group g = Top();
 			Move(g, g.horizontal ? pixels : 0, g.horizontal ? 0 : pixels);
 		}
 

@@ -152,23 +152,17 @@ namespace UnityEngine
 				}
 			if (Time.timeScale > 0)
 			{
-				foreach (var b in Behaviours())
-					if (b.started && b.enabled && !b.destroyed)
-						Call(b, "FixedUpdate");
+				Broadcast("FixedUpdate");
 				Physics.Step(Live().ToList());
 			}
-			foreach (var b in Behaviours())
-				if (b.started && b.enabled && !b.destroyed)
-					Call(b, "Update");
+			Broadcast("Update");
 			// A coroutine goes on from the frame after the one it started in.
 			foreach (var b in Behaviours())
 				foreach (var c in b.coroutines.ToList())
 					if (b.coroutines.Contains(c) && c.frame != frame && !Run(b, c))
 						b.coroutines.Remove(c);
 			GUI.BeginFrame();
-			foreach (var b in Behaviours())
-				if (b.started && b.enabled && !b.destroyed)
-					Call(b, "OnGUI");
+			Broadcast("OnGUI");
 			while (toDestroy.Count > 0)
 			{
 				Object o = toDestroy[0];
@@ -181,6 +175,14 @@ namespace UnityEngine
 				pendingLoad = -1;
 				Load(index);
 			}
+		}
+
+		// To each started, enabled behaviour of the live objects, unless an earlier one destroyed it.
+		static void Broadcast(string message)
+		{
+			foreach (var b in Behaviours())
+				if (b.started && b.enabled && !b.destroyed)
+					Call(b, message);
 		}
 
 		static bool Run(MonoBehaviour b, Coroutine c)
