@@ -153,7 +153,7 @@ namespace UnityEngine
 			if (Time.timeScale > 0)
 			{
 				Broadcast("FixedUpdate");
-				Physics.Step(Live().ToList());
+				Physics.Step();
 			}
 			Broadcast("Update");
 			// A coroutine goes on from the frame after the one it started in.

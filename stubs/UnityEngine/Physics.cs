@@ -47,17 +47,18 @@ namespace UnityEngine
 		internal static void Clear() { touching.Clear(); }
 
 		static bool Live(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.prefab; }
+		static List<Collider> Colliders() { return Host.Live().SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().Where(Live).ToList(); }
 
 		static bool Overlap(Bounds a, Bounds b)
 		{
 			return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y && a.min.z <= b.max.z && a.max.z >= b.min.z;
 		}
 
-		internal static void Step(List<GameObject> live)
+		internal static void Step()
 		{
-			foreach (var body in live.Select(g => g.rigidbody).Where(b => b))
+			foreach (var body in Host.Live().Select(g => g.rigidbody).Where(b => b).ToList())
 				body.transform.position += body.velocity * Time.deltaTime;
-			List<Collider> colliders = live.SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().Where(Live).ToList();
+			List<Collider> colliders = Colliders();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -74,14 +75,18 @@ namespace UnityEngine
 				Message(pair, "OnTriggerExit");
 		}
 
+		// On both objects' behaviours, each told of the other collider.
 		static void Message((Collider, Collider) pair, string message)
 		{
-			foreach (var b in pair.Item1.gameObject.GetComponents(typeof(MonoBehaviour)).Cast<MonoBehaviour>())
-				if (pair.Item2)
-					Host.Send(b, message, pair.Item2);
-			foreach (var b in pair.Item2.gameObject.GetComponents(typeof(MonoBehaviour)).Cast<MonoBehaviour>())
-				if (pair.Item1)
-					Host.Send(b, message, pair.Item1);
+			Message(pair.Item1, pair.Item2, message);
+			Message(pair.Item2, pair.Item1, message);
+		}
+
+		static void Message(Collider to, Collider other, string message)
+		{
+			foreach (var b in to.gameObject.GetComponents(typeof(MonoBehaviour)).Cast<MonoBehaviour>())
+				if (other)
+					Host.Send(b, message, other);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
@@ -91,7 +96,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float best = float.MaxValue;
-			foreach (Collider c in Host.Live().SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().Where(Live))
+			foreach (Collider c in Colliders())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
@@ -100,10 +105,7 @@ namespace UnityEngine
 				bool miss = false;
 				for (int axis = 0; axis < 3 && !miss; axis++)
 				{
-					float o = axis == 0 ? ray.origin.x : axis == 1 ? ray.origin.y : ray.origin.z;
-					float d = axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z;
-					float lo = axis == 0 ? b.min.x : axis == 1 ? b.min.y : b.min.z;
-					float hi = axis == 0 ? b.max.x : axis == 1 ? b.max.y : b.max.z;
+					float o = ray.origin[axis], d = ray.direction[axis], lo = b.min[axis], hi = b.max[axis];
 					if (Mathf.Abs(d) < 1e-8f)
 						miss = o < lo || o > hi;
 					else
