@@ -126,18 +126,9 @@ public static partial class Scenes
 		Tower("OurTower", 1, 20, 1000, explosion);
 		Tower("EnemyTower", 2, 2850, 800, explosion);
 		var wall = Obj("EnemyWall", null, 2450, Ground, typeof(Bot), typeof(WallManager));
-		wall.layer = LayerMask.NameToLayer("Team2");
-		var wallBot = wall.GetComponent<Bot>();
-		wallBot.team = 2;
-		wallBot.hp = 400;
 		var wallSprite = Sprite(wall, 80, 220, A("whole", 1, true), A("cracked", 1, true), A("broken", 1, true), A("ruined", 1, true));
 		Box(wall, 80, 220, false, false);
-		var wallManager = wall.GetComponent<WallManager>();
-		wallManager.explosion = explosion;
-		wallManager.tower = wallBot;
-		wallManager.anim = wallSprite;
-		wallManager.beingHit = Clip("stone");
-		Bar<HealthBarWall>(wall, wallSprite, 120).botManager = wallManager;
+		Bar<HealthBarWall>(wall, wallSprite, 120).botManager = Wall(Standing(wall, 2, 400), wallSprite, explosion, "stone");
 
 		var spawner = Obj("EnemySpawner", null, 2650, Ground, typeof(BotFabric), typeof(GradeMaker), typeof(GradeMaker), typeof(SpellCaster), typeof(TuretSpawn));
 		var fabric = spawner.GetComponent<BotFabric>();
@@ -351,10 +342,7 @@ public static partial class Scenes
 	static void Tower(string name, int team, float x, int hp, Transform explosion)
 	{
 		var go = Obj(name, null, x, Ground, typeof(Bot), typeof(TowerManager));
-		go.layer = LayerMask.NameToLayer("Team" + team);
-		var bot = go.GetComponent<Bot>();
-		bot.team = team;
-		bot.hp = hp;
+		Bot bot = Standing(go, team, hp);
 		var sprite = Sprite(go, 200, 320, A("stand", 1, true));
 		Box(go, 200, 320, false, false);
 		var manager = go.GetComponent<TowerManager>();
@@ -421,7 +409,6 @@ public static partial class Scenes
 		shot.speed = shots == BulletType.Sky ? 800 : 600;
 		Prefab(shot);
 		var go = Obj(name, null, 0, Ground, typeof(Turret), typeof(TurretManager), typeof(Bot), typeof(WallManager));
-		go.layer = LayerMask.NameToLayer("Team" + team);
 		var turret = go.GetComponent<Turret>();
 		turret.team = team;
 		turret.price = 80;
@@ -437,14 +424,27 @@ public static partial class Scenes
 		manager.turret = turret;
 		manager.anim = sprite;
 		manager.fire = Clip("cannon");
+		Wall(Standing(go, team, 300), sprite, explosion, "metal");
+		return Prefab(turret);
+	}
+
+	// A team's bot that stands where it is built: a tower, a wall or a turret.
+	static Bot Standing(GameObject go, int team, int hp)
+	{
+		go.layer = LayerMask.NameToLayer("Team" + team);
 		var bot = go.GetComponent<Bot>();
 		bot.team = team;
-		bot.hp = 300;
-		var wall = go.GetComponent<WallManager>();
+		bot.hp = hp;
+		return bot;
+	}
+
+	static WallManager Wall(Bot bot, PackedSprite sprite, Transform explosion, string sound)
+	{
+		var wall = bot.GetComponent<WallManager>();
 		wall.explosion = explosion;
 		wall.tower = bot;
 		wall.anim = sprite;
-		wall.beingHit = Clip("metal");
-		return Prefab(turret);
+		wall.beingHit = Clip(sound);
+		return wall;
 	}
 }

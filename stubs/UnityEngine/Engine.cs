@@ -148,7 +148,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return new Vector3(point.x, Screen.height - point.y, 0); } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Mouse && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && Mouse && up; }
-		public static bool GetMouseButton(int button) { return button == 0 && Mouse && (held || down); }
+		public static bool GetMouseButton(int button) { return button == 0 && Mouse && held; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch[] touches
