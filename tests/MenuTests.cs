@@ -55,6 +55,8 @@ public class MenuTests : EngineTest
 		Assert.NotNull(Drawn("levelSet1"));
 		Click(Drawn("back"));
 		Host.Frame();
+		Assert.False(Host.quit);
+		Assert.NotNull(Drawn("play"));
 		Click(Drawn("exit"));
 		Assert.True(Host.quit);
 		Assert.Single(output.ToString().Split('\n'), l => l.StartsWith("OpenURL http://www.stats.example/"));

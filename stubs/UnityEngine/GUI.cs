@@ -1,7 +1,8 @@
 // Stand-in for the game engine's immediate-mode GUI (not served by any registry). Nothing renders:
 // each control drawn in a frame is recorded with its kind, screen rectangle (after group, window and
 // scroll offsets), text, texture name and style name. GUILayout places controls in a plain flow.
-// A button or toggle takes the host's release when the point lies in its rectangle.
+// A button or toggle takes the host's release when the point lies in its rectangle, unless an
+// earlier control in the frame took it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -92,9 +93,11 @@ namespace UnityEngine
 		static readonly Stack<Context> contexts = new Stack<Context>();
 		public static Color color = Color.white;
 		public static GUISkin skin { get; set; } = new GUISkin { name = "default" };
+		static bool used;
 
 		internal static void BeginFrame()
 		{
+			used = false;
 			controls.Clear();
 			contexts.Clear();
 			contexts.Push(new Context());
@@ -110,7 +113,11 @@ namespace UnityEngine
 			return rect;
 		}
 
-		internal static bool Clicked(Rect screenRect) { return Input.released && screenRect.Contains(Input.guiPoint); }
+		// The first control that takes the release uses it up for the rest of the frame's GUI pass.
+		internal static bool Clicked(Rect screenRect)
+		{
+			return !used && Input.released && screenRect.Contains(Input.guiPoint) && (used = true);
+		}
 
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null, style); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Record("Label", position, null, image, style); }
