@@ -161,8 +161,10 @@ public class FightTests : EngineTest
 		Host.Frames(3);
 		GameObject damage = knight.GetComponentsInChildren<DoUgrade>().First(d => d.upType == UpgradeType.Damage).gameObject;
 		Assert.True(damage.active);
+		knight.SendMessage("Hit", new Vector3(0, 200, 30));
 		ClickWorld(damage.transform.position);
 		Assert.Equal(260, gui.currentMoney);
+		Assert.Equal(70, knight.GetComponent<BotManager>().curHealth);
 		Assert.Equal(1, gui.botGradeDamage[0]);
 		Assert.Equal(1, knight.GetComponent<Bot>().curGradeDamage);
 		Assert.Equal("damage", Playing(knight.GetComponentsInChildren<PackedSprite>().Single(s => s.name == "UpgradeEffect(Clone)").gameObject));
@@ -430,6 +432,16 @@ public class FightTests : EngineTest
 			grade.castSpell();
 		Assert.All(new[] { 4, 5, 6, 7 }, i => Assert.InRange(gui.botGradeHealth[i], 0, 3));
 		Assert.Equal(12, gui.botGradeHealth.Skip(4).Sum());
+
+		// A damage grade leaves the wounded as they are.
+		var wounded = gui.enemyBots.Select((b, i) => Still(b, 1500 + 100 * i)).ToArray();
+		foreach (var w in wounded)
+			w.Hit(new Vector3(0, 200, 30));
+		int[] health = wounded.Select(w => w.curHealth).ToArray();
+		grade.type = GradeType.damage;
+		grade.castSpell();
+		Assert.Equal(health, wounded.Select(w => w.curHealth));
+		Assert.Contains(wounded, w => w.GetComponent<Bot>().curGradeDamage == 1);
 	}
 
 	[Fact]

@@ -59,7 +59,7 @@ public class BMPNumberDisplay : MonoBehaviour
 				numbers.Push(number);
 				pos += numbersTex[0].width  - xDisp;
 				iter++;
-				if ((numDig - iter) % 3 == 0)
+				if ((Math.Max(letters, numDig) - iter) % 3 == 0)
 					pos += space3;
 			}			
 		}
@@ -75,7 +75,7 @@ public class BMPNumberDisplay : MonoBehaviour
 			numbers.Push(number);
 			pos += numbersTex[dig].width  - xDisp;	
 			iter++;
-			if ((numDig - iter) % 3 == 0)
+			if ((Math.Max(letters, numDig) - iter) % 3 == 0)
 					pos += space3;
 		}	
 	}

@@ -106,7 +106,7 @@ public class BotManager : MonoBehaviour
 					{
 						if (collidingGameObject.length >= 1)
 						{										
-							(collidingGameObject[collidingGameObject.length-1] as GameObject).SendMessage("Hit", new Vector3(0, transform.position.y + anim.height/2, Random.Range(botDesc.damageLow, botDesc.damageHigh) * Bot.grade[botDesc.curGradeDamage] ), SendMessageOptions.RequireReceiver);
+							(collidingGameObject[collidingGameObject.length-1] as GameObject).SendMessage("Hit", new Vector3(0, transform.position.y + anim.height/2, Random.Range(botDesc.damageLow, botDesc.damageHigh + 1) * Bot.grade[botDesc.curGradeDamage] ), SendMessageOptions.RequireReceiver);
 						}
 					}					
 					else
@@ -133,7 +133,7 @@ public class BotManager : MonoBehaviour
 							Transform newTransform = Instantiate(botDesc.bullet, pos, Quaternion.identity) as Transform;
 							Bullet bullet = (Bullet)newTransform.GetComponent(typeof(Bullet));
 							bullet.team = botDesc.team;
-							bullet.damage = Random.Range(botDesc.damageLow, botDesc.damageHigh) * Bot.grade[botDesc.curGradeDamage];
+							bullet.damage = Random.Range(botDesc.damageLow, botDesc.damageHigh + 1) * Bot.grade[botDesc.curGradeDamage];
 							bullet.direction = dir;
 					}
 					

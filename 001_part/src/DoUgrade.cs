@@ -84,7 +84,8 @@ public class DoUgrade : MonoBehaviour
 			
 				BotManager manager = (BotManager)ua.GetComponent(typeof(BotManager));
 			
-				manager.curHealth = (int) (tmpBots.hp * Bot.grade[tmpBots.curGradeHealth]);
+				if (upType == UpgradeType.Health)
+					manager.curHealth = (int) (tmpBots.hp * Bot.grade[tmpBots.curGradeHealth]);
 			
 				// Start FX
 				upEff = null;

@@ -705,7 +705,7 @@ public class FightGUIScript : MonoBehaviour{
 		
 		if(levelStarted){
 				
-				if(levelHasTime){
+				if(levelHasTime && wonTeam == 0){
 					timeinSec-=Time.deltaTime;
 					if(timeinSec < 0){
 					    timeinSec=0;

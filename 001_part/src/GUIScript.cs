@@ -598,11 +598,12 @@ public class @GUIScript : MonoBehaviour
 		else
 		{
 			Debug.Log("Changing position");
+			float step = Event.current.type == EventType.Repaint ? Time.deltaTime : 0;
 			if (velocity >= maxVel)
 			{
 				accelSign = -1;
 			}
-			velocity += accelSign * acelleration * Time.deltaTime;
+			velocity += accelSign * acelleration * step;
 			if (!(velocity >= 0))
 			{
 				velocity = 1;
@@ -610,7 +611,7 @@ public class @GUIScript : MonoBehaviour
 			Debug.Log("Vel " + velocity + " Vel inc " + accelSign * acelleration * Time.deltaTime);
 			if (nextSet > activeSet)
 			{
-				position -= Time.deltaTime * velocity;
+				position -= step * velocity;
 				if (!(position > 0))
 				{
 					position = 0;
@@ -618,7 +619,7 @@ public class @GUIScript : MonoBehaviour
 			}
 			if (nextSet < activeSet)
 			{
-				position += Time.deltaTime * velocity;
+				position += step * velocity;
 				if (!(position < 0))
 				{
 					position = 0;

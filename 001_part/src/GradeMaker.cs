@@ -82,7 +82,8 @@ public class GradeMaker : MonoBehaviour
 				b.curGradeDamage = gui.botGradeDamage[bot - 1];
 				b.curGradeHealth = gui.botGradeHealth[bot - 1];
 				BotManager manager = (BotManager)tbot.GetComponent(typeof (BotManager));
-				manager.curHealth = (int)(b.hp * Bot.grade[b.curGradeHealth]);
+				if (type == GradeType.health)
+					manager.curHealth = (int)(b.hp * Bot.grade[b.curGradeHealth]);
 				Transform effect = null;
 				var ps = (PackedSprite)tbot.GetComponent(typeof (PackedSprite));
 				effect = (Transform)Instantiate (upgradeEffect, tbot.transform.position + new Vector3(ps.width / 2,0,-1), Quaternion.identity);

@@ -73,7 +73,7 @@ public class MassSpellManager : MonoBehaviour
         		x = UnityEngine.Random.Range(0, levelWidth);
 		        Transform manila = (Transform)Instantiate(spellPrefab, new Vector3(x, y, z), Quaternion.identity);
 		        Spell sp = manila.GetComponent<Spell>();
-		        sp.damage = UnityEngine.Random.Range(spell.damageLow, spell.damageHight);
+		        sp.damage = UnityEngine.Random.Range(spell.damageLow, spell.damageHight + 1);
 		        sp.team = team;
 		    }
        		waveCount--;

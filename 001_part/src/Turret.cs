@@ -73,6 +73,8 @@ public class TurretManager : MonoBehaviour
 	        		break;
 	        	}
 	        	firring = false;
+	        	if(hit.transform == null)
+	        		return;
 	        	Vector3 from = Vector3.zero;
 	        	Vector3 to = hit.transform.position;
 	        	PackedSprite pkSpr = hit.transform.gameObject.GetComponent<PackedSprite>();
@@ -92,7 +94,7 @@ public class TurretManager : MonoBehaviour
         		ParabolicBullet parabolicBullet = bullet.GetComponent<ParabolicBullet>();
         		print("Target "+to);
         		parabolicBullet.team = turret.team;
-        		parabolicBullet.damage = Random.Range(turret.damageLow, turret.damageHigh);
+        		parabolicBullet.damage = Random.Range(turret.damageLow, turret.damageHigh + 1);
         		parabolicBullet.init(to);
         	}
         } else {
