@@ -20,14 +20,14 @@ public class ObvobexCurvePoint : MonoBehaviour {
 	
 	void OnDrawGizmos()
 	{
-		if(bc==null)
+		if(bc==null && transform.parent != null)
 		{
 			// The lookup is cached after the first successful find, so it runs only while no
 			// controller is stored.
 			bc = transform.parent.GetComponentInChildren(typeof(ObvobexBezierController)) as ObvobexBezierController;
 		}
 
-		if(bc.hideGizmos == true )return;
+		if(bc != null && bc.hideGizmos == true )return;
 		Gizmos.DrawIcon(transform.position, Curve.pathToGizmos +"KLIK_10.tif");
 		Gizmos.color=color;
 	}

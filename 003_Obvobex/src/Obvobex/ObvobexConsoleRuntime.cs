@@ -45,6 +45,11 @@ public class ObvobexConsoleRuntime : MonoBehaviour
         Application.RegisterLogCallback(LogCallback);
     }
 
+    private void OnDestroy()
+    {
+        Application.RegisterLogCallback(null);
+    }
+
     #region Log System Entries
 
     private void LogCallback(string condition, string stackTrace, LogType type) 
