@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
-using Boo.Lang;
-using UnityScript.Lang;
 
 [System.Serializable]
-public class @GUIScript : MonoBehaviour
+public class GUIScript : MonoBehaviour
 {
 	public GUISkin guiSkin;
 	public static bool isLevel = false;
@@ -107,48 +105,48 @@ public class @GUIScript : MonoBehaviour
 	
 	public virtual void drawOptions()
 	{
-		float currentAspect = Screen.height;
-		currentAspect /= 768;
-		if (currentAspect > 1)
+		float scale = Screen.height;
+		scale /= 768;
+		if (scale > 1)
 		{
-			currentAspect = 1;
+			scale = 1;
 		}
-		GUIStyle temp = new GUIStyle();
-		GUIStyleState tempState = new GUIStyleState();
+		GUIStyle style = new GUIStyle();
+		GUIStyleState state = new GUIStyleState();
 		if (Screen.height < 768)
 		{
-			GUI.Label(new Rect((Screen.width - 1024 * currentAspect) / 2, 0, 1024 * currentAspect, Screen.height), string.Empty, guiSkin.GetStyle("mainBack"));
+			GUI.Label(new Rect((Screen.width - 1024 * scale) / 2, 0, 1024 * scale, Screen.height), string.Empty, guiSkin.GetStyle("mainBack"));
 		}
 		else
 		{
 			GUI.Label(new Rect((Screen.width - 1024) / 2, (Screen.height - 768) / 2, 1024, 768), string.Empty, guiSkin.GetStyle("mainBack"));
 		}
-		tempState.background = tintTex;
-		temp.normal = tempState;
-		GUI.Label(new Rect(0, 0, Screen.width, Screen.height), string.Empty, temp);
-		tempState.background = optionsBack;
-		temp.normal = tempState;
-		GUI.Label(new Rect((Screen.width - optionsBack.width * currentAspect) / 2, (Screen.height - optionsBack.height * currentAspect) / 2, optionsBack.width * currentAspect, optionsBack.height * currentAspect), string.Empty, temp);
+		state.background = tintTex;
+		style.normal = state;
+		GUI.Label(new Rect(0, 0, Screen.width, Screen.height), string.Empty, style);
+		state.background = optionsBack;
+		style.normal = state;
+		GUI.Label(new Rect((Screen.width - optionsBack.width * scale) / 2, (Screen.height - optionsBack.height * scale) / 2, optionsBack.width * scale, optionsBack.height * scale), string.Empty, style);
 		var i = 0;
-		int a, b;
+		int posX, posY;
 		foreach (screenRes res in screenReses)
 		{
-			a = (int)(Screen.width / 2 + (-357 + i / 4 * 380) * currentAspect);
-			b = (int)(Screen.height / 2 + (-134 + i % 4 * 115) * currentAspect);
-			tempState.background = res.tex;
-			temp.normal = tempState;
-			GUI.Label(new Rect(a, b, res.tex.width * currentAspect, res.tex.height * currentAspect), string.Empty, temp);
+			posX = (int)(Screen.width / 2 + (-357 + i / 4 * 380) * scale);
+			posY = (int)(Screen.height / 2 + (-134 + i % 4 * 115) * scale);
+			state.background = res.tex;
+			style.normal = state;
+			GUI.Label(new Rect(posX, posY, res.tex.width * scale, res.tex.height * scale), string.Empty, style);
 			if (!res.supported)
 			{
-				tempState.background = resDisabled;
-				temp.normal = tempState;
-				GUI.Label(new Rect(a + 170 * currentAspect, b - 20 * currentAspect, resDisabled.width * currentAspect, resDisabled.height * currentAspect), string.Empty, temp);
+				state.background = resDisabled;
+				style.normal = state;
+				GUI.Label(new Rect(posX + 170 * scale, posY - 20 * scale, resDisabled.width * scale, resDisabled.height * scale), string.Empty, style);
 			}
 			else if (selectedRes != res)
 			{
-				tempState.background = resEnabled;
-				temp.normal = tempState;
-				if (GUI.Button(new Rect(a + 170 * currentAspect, b - 20 * currentAspect, resDisabled.width * currentAspect, resDisabled.height * currentAspect), string.Empty, temp))
+				state.background = resEnabled;
+				style.normal = state;
+				if (GUI.Button(new Rect(posX + 170 * scale, posY - 20 * scale, resDisabled.width * scale, resDisabled.height * scale), string.Empty, style))
 				{
 					playClick();
 					selectedRes = res;
@@ -156,14 +154,14 @@ public class @GUIScript : MonoBehaviour
 			}
 			else
 			{
-				tempState.background = resSelected;
-				temp.normal = tempState;
-				GUI.Label(new Rect(a + 170 * currentAspect, b - 20 * currentAspect, resDisabled.width * currentAspect, resDisabled.height * currentAspect), string.Empty, temp);
+				state.background = resSelected;
+				style.normal = state;
+				GUI.Label(new Rect(posX + 170 * scale, posY - 20 * scale, resDisabled.width * scale, resDisabled.height * scale), string.Empty, style);
 				if (res.fullscreen)
 				{
-					tempState.background = fullScreenSel;
-					temp.normal = tempState;
-					if (GUI.Button(new Rect(a + (170 + resDisabled.width + 10) * currentAspect, b - 20 * currentAspect, fullScreenUn.width * currentAspect, fullScreenUn.height * currentAspect), string.Empty, temp))
+					state.background = fullScreenSel;
+					style.normal = state;
+					if (GUI.Button(new Rect(posX + (170 + resDisabled.width + 10) * scale, posY - 20 * scale, fullScreenUn.width * scale, fullScreenUn.height * scale), string.Empty, style))
 					{
 						playClick();
 						res.fullscreen = !res.fullscreen;
@@ -171,9 +169,9 @@ public class @GUIScript : MonoBehaviour
 				}
 				else
 				{
-					tempState.background = fullScreenUn;
-					temp.normal = tempState;
-					if (GUI.Button(new Rect(a + (170 + resDisabled.width + 10) * currentAspect, b - 20 * currentAspect, fullScreenUn.width * currentAspect, fullScreenUn.height * currentAspect), string.Empty, temp))
+					state.background = fullScreenUn;
+					style.normal = state;
+					if (GUI.Button(new Rect(posX + (170 + resDisabled.width + 10) * scale, posY - 20 * scale, fullScreenUn.width * scale, fullScreenUn.height * scale), string.Empty, style))
 					{
 						playClick();
 						res.fullscreen = !res.fullscreen;
@@ -182,9 +180,9 @@ public class @GUIScript : MonoBehaviour
 			}
 			i += 1;
 		}
-		a = (int)(Screen.width / 2 + 23 * currentAspect);
-		b = (int)(Screen.height / 2 + 191 * currentAspect);
-		if (GUI.Button(new Rect(a, b, 276 * currentAspect, 78 * currentAspect), string.Empty, guiSkin.GetStyle("accept")))
+		posX = (int)(Screen.width / 2 + 23 * scale);
+		posY = (int)(Screen.height / 2 + 191 * scale);
+		if (GUI.Button(new Rect(posX, posY, 276 * scale, 78 * scale), string.Empty, guiSkin.GetStyle("accept")))
 		{
 			playClick();
 			if (selectedRes != null)
@@ -223,15 +221,15 @@ public class @GUIScript : MonoBehaviour
 	
 	public virtual void mainMenu()
 	{
-		float currentAspect = Screen.height;
-		currentAspect /= 768;
-		if (currentAspect > 1)
+		float scale = Screen.height;
+		scale /= 768;
+		if (scale > 1)
 		{
-			currentAspect = 1;
+			scale = 1;
 		}
 		if (Screen.height < 768)
 		{
-			GUI.Label(new Rect((Screen.width - 1024 * currentAspect) / 2, 0, 1024 * currentAspect, Screen.height), string.Empty, guiSkin.GetStyle("mainBack"));
+			GUI.Label(new Rect((Screen.width - 1024 * scale) / 2, 0, 1024 * scale, Screen.height), string.Empty, guiSkin.GetStyle("mainBack"));
 		}
 		else
 		{
@@ -239,7 +237,7 @@ public class @GUIScript : MonoBehaviour
 		}
 		if (Screen.height < 768)
 		{
-			if (GUI.Button(new Rect((Screen.width - 369 * currentAspect) / 2, Screen.height / 2 + currentAspect * 86, 369 * currentAspect, 129 * currentAspect), string.Empty, guiSkin.GetStyle("play")))
+			if (GUI.Button(new Rect((Screen.width - 369 * scale) / 2, Screen.height / 2 + scale * 86, 369 * scale, 129 * scale), string.Empty, guiSkin.GetStyle("play")))
 			{
 				isMain = false;
 				isLevel = true;
@@ -255,12 +253,12 @@ public class @GUIScript : MonoBehaviour
 				playClick();
 			}
 		}
-		if (GUI.Button(new Rect(10 * currentAspect, Screen.height + -105 * currentAspect, 95 * currentAspect, 95 * currentAspect), string.Empty, guiSkin.GetStyle("exit")))
+		if (GUI.Button(new Rect(10 * scale, Screen.height + -105 * scale, 95 * scale, 95 * scale), string.Empty, guiSkin.GetStyle("exit")))
 		{
 			playClick();
 			Application.Quit();
 		}
-		if (GUI.Button(new Rect((Screen.width - 201 * currentAspect) / 2, Screen.height / 2 + currentAspect * 251, 201 * currentAspect, 95 * currentAspect), string.Empty, guiSkin.GetStyle("options")))
+		if (GUI.Button(new Rect((Screen.width - 201 * scale) / 2, Screen.height / 2 + scale * 251, 201 * scale, 95 * scale), string.Empty, guiSkin.GetStyle("options")))
 		{
 			playClick();
 			isOptions = true;
@@ -270,7 +268,7 @@ public class @GUIScript : MonoBehaviour
 		var s = false;
 		if (Screen.height < 768)
 		{
-			s = GUI.Toggle(new Rect(Screen.width - 105 * currentAspect, Screen.height - 109 * currentAspect, 95 * currentAspect, 99 * currentAspect), sound, string.Empty, guiSkin.GetStyle("sound"));
+			s = GUI.Toggle(new Rect(Screen.width - 105 * scale, Screen.height - 109 * scale, 95 * scale, 99 * scale), sound, string.Empty, guiSkin.GetStyle("sound"));
 		}
 		else
 		{
@@ -299,31 +297,31 @@ public class @GUIScript : MonoBehaviour
 	
 	public virtual void drawLevels()
 	{
-		float currentAspect = Screen.height;
-		currentAspect /= 768;
-		if (currentAspect > 1)
+		float scale = Screen.height;
+		scale /= 768;
+		if (scale > 1)
 		{
-			currentAspect = 1;
+			scale = 1;
 		}
-		GUIStyle temp = new GUIStyle();
-		GUIStyleState tempState = new GUIStyleState();
+		GUIStyle style = new GUIStyle();
+		GUIStyleState state = new GUIStyleState();
 		if (activeSet == nextSet)
 		{
-			tempState.background = levelSet[activeSet];
-			temp.normal = tempState;
-			GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * currentAspect) / 2, (Screen.height - levelSet[activeSet].height * currentAspect) / 2, levelSet[activeSet].width * currentAspect, levelSet[activeSet].height * currentAspect), string.Empty, temp);
+			state.background = levelSet[activeSet];
+			style.normal = state;
+			GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * scale) / 2, (Screen.height - levelSet[activeSet].height * scale) / 2, levelSet[activeSet].width * scale, levelSet[activeSet].height * scale), string.Empty, style);
 			if (!isLoading)
 			{
-				tempState.background = setBack;
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - setBack.width * currentAspect) / 2, Screen.height / 2 - 244 * currentAspect, setBack.width * currentAspect, setBack.height * currentAspect), string.Empty, temp);
-				tempState.background = setNameBack;
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - setNameBack.width * currentAspect) / 2, 0, setNameBack.width * currentAspect, setNameBack.height * currentAspect), string.Empty, temp);
-				tempState.background = setName[activeSet];
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - setName[activeSet].width * currentAspect) / 2, 45 * currentAspect, setName[activeSet].width * currentAspect, setName[activeSet].height * currentAspect), string.Empty, temp);
-				var s = GUI.Toggle(new Rect(Screen.width - 105 * currentAspect, Screen.height - 104 * currentAspect, 95 * currentAspect, 99 * currentAspect), sound, string.Empty, guiSkin.GetStyle("sound"));
+				state.background = setBack;
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - setBack.width * scale) / 2, Screen.height / 2 - 244 * scale, setBack.width * scale, setBack.height * scale), string.Empty, style);
+				state.background = setNameBack;
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - setNameBack.width * scale) / 2, 0, setNameBack.width * scale, setNameBack.height * scale), string.Empty, style);
+				state.background = setName[activeSet];
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - setName[activeSet].width * scale) / 2, 45 * scale, setName[activeSet].width * scale, setName[activeSet].height * scale), string.Empty, style);
+				var s = GUI.Toggle(new Rect(Screen.width - 105 * scale, Screen.height - 104 * scale, 95 * scale, 99 * scale), sound, string.Empty, guiSkin.GetStyle("sound"));
 				if (s != sound)
 				{
 					if (s)
@@ -342,94 +340,94 @@ public class @GUIScript : MonoBehaviour
 					}
 					SettingsManager.saveSound();
 				}
-				tempState.background = setIndicator;
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - setIndicator.width * currentAspect) / 2, Screen.height - (setIndicator.height + 10) * currentAspect, setIndicator.width * currentAspect, setIndicator.height * currentAspect), string.Empty, temp);
+				state.background = setIndicator;
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - setIndicator.width * scale) / 2, Screen.height - (setIndicator.height + 10) * scale, setIndicator.width * scale, setIndicator.height * scale), string.Empty, style);
 				for (var i = 0; i < 5; i += 1)
 				{
 					if (i != activeSet)
 					{
-						tempState.background = setRound;
-						temp.normal = tempState;
-						GUI.Label(new Rect((Screen.width - setIndicator.width * currentAspect) / 2 + (40 + i * 55) * currentAspect, Screen.height + (0 - setIndicator.height - 10 + (setIndicator.height - setRound.height) / 2) * currentAspect, setRound.width * currentAspect, setRound.height * currentAspect), string.Empty, temp);
+						state.background = setRound;
+						style.normal = state;
+						GUI.Label(new Rect((Screen.width - setIndicator.width * scale) / 2 + (40 + i * 55) * scale, Screen.height + (0 - setIndicator.height - 10 + (setIndicator.height - setRound.height) / 2) * scale, setRound.width * scale, setRound.height * scale), string.Empty, style);
 					}
 					else
 					{
-						tempState.background = setRoundActive;
-						temp.normal = tempState;
-						GUI.Label(new Rect((Screen.width - setIndicator.width * currentAspect) / 2 + (40 + i * 55) * currentAspect, Screen.height + (0 - setIndicator.height - 10 + (setIndicator.height - setRoundActive.height) / 2) * currentAspect, setRoundActive.width * currentAspect, setRoundActive.height * currentAspect), string.Empty, temp);
+						state.background = setRoundActive;
+						style.normal = state;
+						GUI.Label(new Rect((Screen.width - setIndicator.width * scale) / 2 + (40 + i * 55) * scale, Screen.height + (0 - setIndicator.height - 10 + (setIndicator.height - setRoundActive.height) / 2) * scale, setRoundActive.width * scale, setRoundActive.height * scale), string.Empty, style);
 					}
 				}
 				for (var i = 0; i < 10; i += 1)
 				{
-					var s2 = Saver.isAvalableLevel(activeSet, i);
-					if (s2 == LevelState.Complite)
+					var levelState = Saver.isAvalableLevel(activeSet, i);
+					if (levelState == LevelState.Complite)
 					{
 						var score = Saver.getScore(activeSet, i);
 						if (score < 3)
 						{
-							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect), string.Empty, guiSkin.GetStyle("levelComplite"));
+							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale), string.Empty, guiSkin.GetStyle("levelComplite"));
 						}
 						else
 						{
-							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect), string.Empty, guiSkin.GetStyle("levelExel"));
+							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale), string.Empty, guiSkin.GetStyle("levelExel"));
 						}
-						tempState.background = levelNumber[i];
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * currentAspect, levelNumber[i].width * currentAspect, levelNumber[i].height * currentAspect), string.Empty, temp);
-						tempState.background = scoreBack;
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * currentAspect, scoreBack.width * currentAspect, scoreBack.height * currentAspect), string.Empty, temp);
+						state.background = levelNumber[i];
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * scale, levelNumber[i].width * scale, levelNumber[i].height * scale), string.Empty, style);
+						state.background = scoreBack;
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * scale, scoreBack.width * scale, scoreBack.height * scale), string.Empty, style);
 						for (var ii = 0; ii < 3; ii += 1)
 						{
 							if (ii < score)
 							{
-								tempState.background = scoreFull;
-								temp.normal = tempState;
-								GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreFull.width - 3)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreFull.height) / 2) * currentAspect, scoreFull.width * currentAspect, scoreFull.height * currentAspect), string.Empty, temp);
+								state.background = scoreFull;
+								style.normal = state;
+								GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreFull.width - 3)) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreFull.height) / 2) * scale, scoreFull.width * scale, scoreFull.height * scale), string.Empty, style);
 							}
 							else
 							{
-								tempState.background = scoreEmpty;
-								temp.normal = tempState;
-								GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * currentAspect, scoreEmpty.width * currentAspect, scoreEmpty.height * currentAspect), string.Empty, temp);
+								state.background = scoreEmpty;
+								style.normal = state;
+								GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * scale, scoreEmpty.width * scale, scoreEmpty.height * scale), string.Empty, style);
 							}
 						}
 					}
-					else if (s2 == LevelState.Avalable)
+					else if (levelState == LevelState.Avalable)
 					{
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect), string.Empty, guiSkin.GetStyle("levelAvalable"));
-						tempState.background = levelNumber[i];
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * currentAspect, levelNumber[i].width * currentAspect, levelNumber[i].height * currentAspect), string.Empty, temp);
-						tempState.background = scoreBack;
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * currentAspect, scoreBack.width * currentAspect, scoreBack.height * currentAspect), string.Empty, temp);
-						tempState.background = scoreEmpty;
-						temp.normal = tempState;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale), string.Empty, guiSkin.GetStyle("levelAvalable"));
+						state.background = levelNumber[i];
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * scale, levelNumber[i].width * scale, levelNumber[i].height * scale), string.Empty, style);
+						state.background = scoreBack;
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * scale, scoreBack.width * scale, scoreBack.height * scale), string.Empty, style);
+						state.background = scoreEmpty;
+						style.normal = state;
 						for (var ii = 0; ii < 3; ii += 1)
 						{
-							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * currentAspect, scoreEmpty.width * currentAspect, scoreEmpty.height * currentAspect), string.Empty, temp);
+							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * scale, scoreEmpty.width * scale, scoreEmpty.height * scale), string.Empty, style);
 						}
 					}
-					else if (s2 == LevelState.NA)
+					else if (levelState == LevelState.NA)
 					{
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect), string.Empty, guiSkin.GetStyle("levelNA"));
-						tempState.background = levelNumber[i];
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * currentAspect, levelNumber[i].width * currentAspect, levelNumber[i].height * currentAspect), string.Empty, temp);
-						tempState.background = scoreBack;
-						temp.normal = tempState;
-						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * currentAspect, scoreBack.width * currentAspect, scoreBack.height * currentAspect), string.Empty, temp);
-						tempState.background = scoreEmpty;
-						temp.normal = tempState;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale), string.Empty, guiSkin.GetStyle("levelNA"));
+						state.background = levelNumber[i];
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + (161 - levelNumber[i].width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + (161 - levelNumber[i].height) / 2) * scale, levelNumber[i].width * scale, levelNumber[i].height * scale), string.Empty, style);
+						state.background = scoreBack;
+						style.normal = state;
+						GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25) * scale, scoreBack.width * scale, scoreBack.height * scale), string.Empty, style);
+						state.background = scoreEmpty;
+						style.normal = state;
 						for (var ii = 0; ii < 3; ii += 1)
 						{
-							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * currentAspect, scoreEmpty.width * currentAspect, scoreEmpty.height * currentAspect), string.Empty, temp);
+							GUI.Label(new Rect(Screen.width / 2 + (-422 + 171 * (i % 5) + 1 + (161 - scoreBack.width) / 2 + 4 + ii * (scoreEmpty.width - 3)) * scale, Screen.height / 2 + (-189 + i / 5 * 215 + 161 - 25 + (scoreBack.height - scoreEmpty.height) / 2) * scale, scoreEmpty.width * scale, scoreEmpty.height * scale), string.Empty, style);
 						}
 					}
 				}
-				if (GUI.Button(new Rect(15 * currentAspect, Screen.height + -101 * currentAspect, 91 * currentAspect, 91 * currentAspect), string.Empty, guiSkin.GetStyle("back")))
+				if (GUI.Button(new Rect(15 * scale, Screen.height + -101 * scale, 91 * scale, 91 * scale), string.Empty, guiSkin.GetStyle("back")))
 				{
 					isMain = true;
 					isLevel = false;
@@ -453,11 +451,11 @@ public class @GUIScript : MonoBehaviour
 								playClick();
 								for (var i = 0; i < 10; i += 1)
 								{
-									var asd = Saver.isAvalableLevel(activeSet, i);
-									if (asd != LevelState.NA)
+									var levelState = Saver.isAvalableLevel(activeSet, i);
+									if (levelState != LevelState.NA)
 									{
 										Debug.Log("Level avail +" + Input.mousePosition);
-										var pos = new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect);
+										var pos = new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale);
 										if (pos.Contains(new Vector2(Input.mousePosition.x, ((Screen.height) - Input.mousePosition.y))))
 										{
 											Debug.Log("Loading level");
@@ -531,11 +529,11 @@ public class @GUIScript : MonoBehaviour
 									playClick();
 									for (var i = 0; i < 10; i += 1)
 									{
-										var asd = Saver.isAvalableLevel(activeSet, i);
-										if (asd != LevelState.NA)
+										var levelState = Saver.isAvalableLevel(activeSet, i);
+										if (levelState != LevelState.NA)
 										{
 											Debug.Log("Level avail +" + Input.touches[0].position);
-											var pos = new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * currentAspect, Screen.height / 2 + (-189 + i / 5 * 215) * currentAspect, 161 * currentAspect, 161 * currentAspect);
+											var pos = new Rect(Screen.width / 2 + (-422 + 171 * (i % 5)) * scale, Screen.height / 2 + (-189 + i / 5 * 215) * scale, 161 * scale, 161 * scale);
 											if (pos.Contains(new Vector2(Input.touches[0].position.x, ((Screen.height) - Input.touches[0].position.y))))
 											{
 												Debug.Log("Loading level");
@@ -590,9 +588,9 @@ public class @GUIScript : MonoBehaviour
 			}
 			else
 			{
-				tempState.background = loadingPic;
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - loadingPic.width) / 2, (Screen.height - loadingPic.height) / 2, loadingPic.width, loadingPic.height), string.Empty, temp);
+				state.background = loadingPic;
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - loadingPic.width) / 2, (Screen.height - loadingPic.height) / 2, loadingPic.width, loadingPic.height), string.Empty, style);
 			}
 		}
 		else
@@ -630,20 +628,20 @@ public class @GUIScript : MonoBehaviour
 				activeSet = nextSet;
 			}
 			Debug.Log(" " + levelSet[nextSet].width + " " + levelSet[nextSet].height + " " + Screen.width + " " + Screen.height);
-			tempState.background = levelSet[nextSet];
-			temp.normal = tempState;
-			GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * currentAspect) / 2 + position, (Screen.height - levelSet[activeSet].height * currentAspect) / 2, levelSet[nextSet].width * currentAspect, levelSet[nextSet].height * currentAspect), string.Empty, temp);
+			state.background = levelSet[nextSet];
+			style.normal = state;
+			GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * scale) / 2 + position, (Screen.height - levelSet[activeSet].height * scale) / 2, levelSet[nextSet].width * scale, levelSet[nextSet].height * scale), string.Empty, style);
 			if (activeSet > nextSet)
 			{
-				tempState.background = levelSet[activeSet];
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * currentAspect) / 2 + position + Screen.width, (Screen.height - levelSet[activeSet].height * currentAspect) / 2, levelSet[activeSet].width * currentAspect, levelSet[activeSet].height * currentAspect), string.Empty, temp);
+				state.background = levelSet[activeSet];
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * scale) / 2 + position + Screen.width, (Screen.height - levelSet[activeSet].height * scale) / 2, levelSet[activeSet].width * scale, levelSet[activeSet].height * scale), string.Empty, style);
 			}
 			if (activeSet < nextSet)
 			{
-				tempState.background = levelSet[activeSet];
-				temp.normal = tempState;
-				GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * currentAspect) / 2 + position - Screen.width, (Screen.height - levelSet[activeSet].height * currentAspect) / 2, levelSet[activeSet].width * currentAspect, levelSet[activeSet].height * currentAspect), string.Empty, temp);
+				state.background = levelSet[activeSet];
+				style.normal = state;
+				GUI.Label(new Rect((Screen.width - levelSet[activeSet].width * scale) / 2 + position - Screen.width, (Screen.height - levelSet[activeSet].height * scale) / 2, levelSet[activeSet].width * scale, levelSet[activeSet].height * scale), string.Empty, style);
 			}
 		}
 	}
