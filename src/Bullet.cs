@@ -28,17 +28,17 @@ public class Bullet : MonoBehaviour
 		// Поиск компонентова
 		Bot bot = (Bot)other.gameObject.GetComponent(typeof (Bot));
 		BotManager botManager = (BotManager)other.gameObject.GetComponent(typeof (BotManager));
-		TowerManager twonManager = (TowerManager)other.gameObject.GetComponent(typeof (TowerManager));
+		TowerManager towerManager = (TowerManager)other.gameObject.GetComponent(typeof (TowerManager));
 		WallManager wallManager = (WallManager)other.gameObject.GetComponent(typeof (WallManager));
 		
 		// Стреляем в ботов
 		if (bot)
 		{			
 			// OUR manager
-			if (botManager || twonManager || wallManager)
+			if (botManager || towerManager || wallManager)
 			{				
 				// If this is different team                                       	// or (for tower or wall) or (for bot) whem bot is not dead
-		        if (bot.team != team && (twonManager || wallManager || !botManager.isDead))  
+		        if (bot.team != team && (towerManager || wallManager || !botManager.isDead))  
 		        {
 	            	other.SendMessage("Hit", new Vector3(0, transform.position.y, damage), SendMessageOptions.DontRequireReceiver);
 	            	

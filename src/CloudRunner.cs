@@ -30,9 +30,9 @@ public class CloudRunner : MonoBehaviour
 		// Speed is a + b / area, giving 30 at area 50000 and 80 at area 500, so smaller clouds
 		// move faster; an area of 5000 gives about 34.5. Area is x times y of vertex 3 of the
 		// shared mesh.
-		var temp_x = sqMax*sqMin*(maxSpeed-minSpeed)/(sqMax-sqMin);
-		var temp_y = minSpeed-temp_x/sqMax;
-		moveSpeed = temp_y+temp_x/cloudSqure;
+		var areaFactor = sqMax*sqMin*(maxSpeed-minSpeed)/(sqMax-sqMin);
+		var baseSpeed = minSpeed-areaFactor/sqMax;
+		moveSpeed = baseSpeed+areaFactor/cloudSqure;
 	}
 	
 	void Update () 

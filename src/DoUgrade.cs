@@ -69,23 +69,23 @@ public class DoUgrade : MonoBehaviour
 		// Update all created bots of this kind
 		GameObject[] bots = GameObject.FindGameObjectsWithTag("Bot");
 		
-		Bot tmpBots;
+		Bot botInfo;
 		
 		Transform upEff;
 	
 		foreach (var ua in bots)
 		{
-			tmpBots = (Bot)ua.GetComponent(typeof(Bot));
+			botInfo = (Bot)ua.GetComponent(typeof(Bot));
 			
-			if (tmpBots.id == bot.id)
+			if (botInfo.id == bot.id)
 			{
-				tmpBots.curGradeDamage = gui.botGradeDamage[bot.id-1];
-				tmpBots.curGradeHealth = gui.botGradeHealth[bot.id-1];
+				botInfo.curGradeDamage = gui.botGradeDamage[bot.id-1];
+				botInfo.curGradeHealth = gui.botGradeHealth[bot.id-1];
 			
 				BotManager manager = (BotManager)ua.GetComponent(typeof(BotManager));
 			
 				if (upType == UpgradeType.Health)
-					manager.curHealth = (int) (tmpBots.hp * Bot.grade[tmpBots.curGradeHealth]);
+					manager.curHealth = (int) (botInfo.hp * Bot.grade[botInfo.curGradeHealth]);
 			
 				// Start FX
 				upEff = null;

@@ -508,23 +508,23 @@ public class FightGUIScript : MonoBehaviour{
 					setMoney(currentMoney - avalableBots[i].price);
 					botRestorTime[i] = avalableBots[i].time2Build;
 					
-					GameObject sMub = null;
-					Bot bMub = null;
+					GameObject newBot = null;
+					Bot botInfo = null;
 					switch(ourTeam){
 						case 1:
-							sMub = (GameObject) Instantiate(avalableBots[i].gameObject, spawn1.position, Quaternion.identity);
-							bMub = (Bot) sMub.GetComponent(typeof(Bot));
-							bMub.curGradeDamage = botGradeDamage[i];
-							bMub.curGradeHealth = botGradeHealth[i];
-							Debug.Log("H "+bMub.curGradeHealth+"D "+bMub.curGradeDamage);
+							newBot = (GameObject) Instantiate(avalableBots[i].gameObject, spawn1.position, Quaternion.identity);
+							botInfo = (Bot) newBot.GetComponent(typeof(Bot));
+							botInfo.curGradeDamage = botGradeDamage[i];
+							botInfo.curGradeHealth = botGradeHealth[i];
+							Debug.Log("H "+botInfo.curGradeHealth+"D "+botInfo.curGradeDamage);
 							botsBuilded[avalableBots[i].id-1] = botsBuilded[avalableBots[i].id-1]+1;
 						break;					
 						case 2:
-							sMub = (GameObject) Instantiate(avalableBots[i].gameObject, spawn2.position, Quaternion.identity);
-							bMub = (Bot) sMub.GetComponent(typeof(Bot));
-							bMub.curGradeDamage = botGradeDamage[i];
-							bMub.curGradeHealth = botGradeHealth[i];
-							Debug.Log("H "+bMub.curGradeHealth+"D "+bMub.curGradeDamage);
+							newBot = (GameObject) Instantiate(avalableBots[i].gameObject, spawn2.position, Quaternion.identity);
+							botInfo = (Bot) newBot.GetComponent(typeof(Bot));
+							botInfo.curGradeDamage = botGradeDamage[i];
+							botInfo.curGradeHealth = botGradeHealth[i];
+							Debug.Log("H "+botInfo.curGradeHealth+"D "+botInfo.curGradeDamage);
 							botsBuilded[avalableBots[i].id-1] = botsBuilded[avalableBots[i].id-1]+1;
 						break;
 					}
@@ -574,8 +574,8 @@ public class FightGUIScript : MonoBehaviour{
 				
 				massSpellCasted++;
 				
-				MassSpellManager spellManMub = (MassSpellManager) ((GameObject) Instantiate(spell.gameObject, Vector3.zero, Quaternion.identity)).GetComponent(typeof(MassSpellManager));
-				spellManMub.Calculate(levelWidth, ourTeam);
+				MassSpellManager spellManager = (MassSpellManager) ((GameObject) Instantiate(spell.gameObject, Vector3.zero, Quaternion.identity)).GetComponent(typeof(MassSpellManager));
+				spellManager.Calculate(levelWidth, ourTeam);
 			}
 		}
 	}

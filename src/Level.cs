@@ -41,12 +41,12 @@ public class Level : MonoBehaviour
 			if(selectionTop != selectionButtom)
 			{
 				Gizmos.color = new Color(1f,1f,1f,1f);
-				var tempVector1 = mousePosition;
-				var tempVector2 = mousePosition + new Vector3(selectionButtom.x-selectionTop.x, selectionButtom.y-selectionTop.y, 0);
-				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(tempVector1.x ,tempVector1.y,0)), transformBackup.TransformPoint(new Vector3(tempVector1.x ,tempVector2.y)));
-				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(tempVector1.x ,tempVector1.y,0)), transformBackup.TransformPoint(new Vector3(tempVector2.x ,tempVector1.y)));
-				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(tempVector1.x ,tempVector2.y,0)), transformBackup.TransformPoint(new Vector3(tempVector2.x ,tempVector2.y)));
-				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(tempVector2.x ,tempVector1.y,0)), transformBackup.TransformPoint(new Vector3(tempVector2.x ,tempVector2.y)));
+				var selectionStart = mousePosition;
+				var selectionEnd = mousePosition + new Vector3(selectionButtom.x-selectionTop.x, selectionButtom.y-selectionTop.y, 0);
+				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(selectionStart.x ,selectionStart.y,0)), transformBackup.TransformPoint(new Vector3(selectionStart.x ,selectionEnd.y)));
+				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(selectionStart.x ,selectionStart.y,0)), transformBackup.TransformPoint(new Vector3(selectionEnd.x ,selectionStart.y)));
+				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(selectionStart.x ,selectionEnd.y,0)), transformBackup.TransformPoint(new Vector3(selectionEnd.x ,selectionEnd.y)));
+				Gizmos.DrawLine(transformBackup.TransformPoint(new Vector3(selectionEnd.x ,selectionStart.y,0)), transformBackup.TransformPoint(new Vector3(selectionEnd.x ,selectionEnd.y)));
 			}
 		}
 	}

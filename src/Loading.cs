@@ -8,9 +8,9 @@ public class Loading : MonoBehaviour
 	public static string levelName = "";
 	public void OnGUI() {
         GUIStyle style = new GUIStyle(); 
-        GUIStyleState zzz = new GUIStyleState();
-        zzz.background = guiTex;
-        style.normal = zzz;
+        GUIStyleState state = new GUIStyleState();
+        state.background = guiTex;
+        style.normal = state;
         GUI.Label(new Rect((Screen.width - guiTex.width) / 2,(Screen.height - guiTex.height) / 2, guiTex.width, guiTex.height),"",style);
 		if(levelID!=-1)
 	        Application.LoadLevel(levelID);

@@ -71,8 +71,8 @@ public class MassSpellManager : MonoBehaviour
 	        for(int i = 1; i <= count; i++)
         	{
         		x = UnityEngine.Random.Range(0, levelWidth);
-		        Transform manila = (Transform)Instantiate(spellPrefab, new Vector3(x, y, z), Quaternion.identity);
-		        Spell sp = manila.GetComponent<Spell>();
+		        Transform newSpell = (Transform)Instantiate(spellPrefab, new Vector3(x, y, z), Quaternion.identity);
+		        Spell sp = newSpell.GetComponent<Spell>();
 		        sp.damage = UnityEngine.Random.Range(spell.damageLow, spell.damageHight + 1);
 		        sp.team = team;
 		    }

@@ -49,13 +49,13 @@ public class UpgradeBar : MonoBehaviour {
 					money = fightFace.currentMoney;
 					int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
 					int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
-					bool hidden = false;
-					bool didden = false;
+					bool showHealth = false;
+					bool showDamage = false;
 					
-					if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) hidden = true;
-					if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) didden = true;
+					if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) showHealth = true;
+					if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) showDamage = true;
 								
-					if(hidden && (didden == true)) {
+					if(showHealth && (showDamage == true)) {
 						damageObj.active = true;
 						damagePos = damageObj.transform.position;
 						damagePos.x = ((parentTransform.position.x + parentAnim.width / 2) + (space + damageAnim.width) / 2);
@@ -72,7 +72,7 @@ public class UpgradeBar : MonoBehaviour {
 						healthPos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
 						healthObj.transform.position = healthPos;
 					} else {
-						if(hidden){
+						if(showHealth){
 							damageObj.active = false;
 							healthObj.active = true;
 							healthPos = healthObj.transform.position;
@@ -82,7 +82,7 @@ public class UpgradeBar : MonoBehaviour {
 							healthPos.y = ((parentTransform.position.y + parentAnim.height) + heightSpace);
 							healthObj.transform.position = healthPos;
 						}
-						if(didden){
+						if(showDamage){
 							damageObj.active = true;
 							damagePos = damageObj.transform.position;
 							damagePos.x = ((parentTransform.position.x + parentAnim.width / 2));
@@ -103,13 +103,13 @@ public class UpgradeBar : MonoBehaviour {
 				money = fightFace.currentMoney;
 				int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
 				int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
-				bool hidden = false;
-				bool didden = false;
+				bool showHealth = false;
+				bool showDamage = false;
 				
-				if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) hidden = true;
-				if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) didden = true;
+				if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) showHealth = true;
+				if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) showDamage = true;
 				
-				if(hidden && (didden == true)) {
+				if(showHealth && (showDamage == true)) {
 					damageObj.active = true;
 					Vector3 damagePos = damageObj.transform.position;
 					damagePos.x = ((parentTransform.position.x + hb.parentWidth / 2) + (space + damageAnim.width) / 2);
@@ -120,14 +120,14 @@ public class UpgradeBar : MonoBehaviour {
 					healthPos.x = ((parentTransform.position.x + hb.parentWidth / 2) - (space + healthAnim.width) / 2);
 					healthObj.transform.position = healthPos;
 				} else{
-					if(hidden){
+					if(showHealth){
 						damageObj.active = false;
 						healthObj.active = true;
 						Vector3 healthPos = healthObj.transform.position;
 						healthPos.x = ((parentTransform.position.x + hb.parentWidth / 2));
 						healthObj.transform.position = healthPos;
 					}
-					if(didden){
+					if(showDamage){
 						damageObj.active = true;
 						Vector3 damagePos = damageObj.transform.position;
 						damagePos.x = ((parentTransform.position.x + hb.parentWidth / 2));

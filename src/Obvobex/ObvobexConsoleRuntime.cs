@@ -177,12 +177,12 @@ public class ObvobexConsoleRuntime : MonoBehaviour
                 using (new Layout.Horizontal()) 
                 {
                     // Time parts are not zero-padded, so 09:05:03.042 shows as 9:5:3:42.
-                    var temp2 = string.Format("{0}:{1}:{2}:{3}",
+                    var time = string.Format("{0}:{1}:{2}:{3}",
                         n.Value.lastTime.TimeOfDay.Hours.ToString(),
                         n.Value.lastTime.TimeOfDay.Minutes.ToString(),
                         n.Value.lastTime.TimeOfDay.Seconds.ToString(),
                         n.Value.lastTime.Millisecond.ToString());
-                    GUILayout.Label(temp2, GUILayout.Width(90));
+                    GUILayout.Label(time, GUILayout.Width(90));
                     
                     len = (n.Value.lastTime.AddSeconds(LifeTime) - DateTime.Now).TotalMilliseconds * 0.01f;
                     GUI.color = (n.Value.lastTime.AddSeconds(LifeTime) - DateTime.Now).Seconds > 0 
@@ -212,12 +212,12 @@ public class ObvobexConsoleRuntime : MonoBehaviour
                     {
                         using (new Layout.Horizontal()) 
                         {
-                            var temp3 = string.Format("{0}:{1}:{2}:{3}",
+                            var time = string.Format("{0}:{1}:{2}:{3}",
                                 debugItem.lastTime.TimeOfDay.Hours.ToString(),
                                 debugItem.lastTime.TimeOfDay.Minutes.ToString(),
                                 debugItem.lastTime.TimeOfDay.Seconds.ToString(),
                                 debugItem.lastTime.Millisecond.ToString());
-                            GUILayout.Label(temp3, GUILayout.Width(100));
+                            GUILayout.Label(time, GUILayout.Width(100));
 
                             GUILayout.TextArea(string.Format("{0}\n{1}", n.Key, debugItem.Value));
 
