@@ -12,7 +12,7 @@ public class AutoDestroyCoin : MonoBehaviour
 	GameObject soundSources;
 	
 	public void  Start (){
-		soundSources = (GameObject)GameObject.FindGameObjectWithTag("Sound");
+		soundSources = GameObject.FindGameObjectWithTag("Sound");
 		if(SettingsManager.isSound == 1)//если звук включен, тогда играем
 		{
 			soundSources.audio.clip = dzin;

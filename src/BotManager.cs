@@ -79,7 +79,7 @@ public class BotManager : MonoBehaviour
 			if (hitting)
 			{	
 				// Если битая все еще идет - выводим 
-				if (!anim.IsAnimating () || ( (((AutoSpriteBase)anim).animations[anim.CurAnimIndex]).name != "fire" && (((AutoSpriteBase)anim).animations[anim.CurAnimIndex]).name != "fight")  )
+				if (!anim.IsAnimating () || ( anim.animations[anim.CurAnimIndex].name != "fire" && anim.animations[anim.CurAnimIndex].name != "fight")  )
 				{	
 					hitting = false;
 				
@@ -191,7 +191,7 @@ public class BotManager : MonoBehaviour
 						break;					
 						}
 					
-						Ray ray = new Ray(transform.position + new Vector3(0, 20, 0), dir * new Vector3(1, 0, 0));
+						Ray ray = new Ray(transform.position + new Vector3(0, 20, 0), dir * Vector3.right);
 	            		RaycastHit hit = new RaycastHit();
 						
 						if (Physics.Raycast(ray, out hit, length, mask))
@@ -257,7 +257,7 @@ public class BotManager : MonoBehaviour
 		}
 		else
 		{			
-			if (!anim.IsAnimating() || ( (((AutoSpriteBase)anim).animations[anim.CurAnimIndex]).name != "death" && !isSoul)  )
+			if (!anim.IsAnimating() || ( anim.animations[anim.CurAnimIndex].name != "death" && !isSoul)  )
 			{
 				isSoul = true;
 				anim.PlayAnim("soul");
@@ -265,7 +265,7 @@ public class BotManager : MonoBehaviour
 			
 			if (isSoul)
 			{
-				transform.position += soulVeocity * Time.deltaTime * new Vector3(0, 1, 0);
+				transform.position += soulVeocity * Time.deltaTime * Vector3.up;
 			
 				// Destory
 				if (transform.position.y > 768)
@@ -443,7 +443,7 @@ public class BotManager : MonoBehaviour
 			}
 			
 			// Play hit animation
-			if (!anim.IsAnimating () || ( ((AutoSpriteBase)anim).animations[anim.CurAnimIndex].name != "fire" && ((AutoSpriteBase)anim).animations[anim.CurAnimIndex].name != "fight") )
+			if (!anim.IsAnimating () || ( anim.animations[anim.CurAnimIndex].name != "fire" && anim.animations[anim.CurAnimIndex].name != "fight") )
 			{
 				anim.PlayAnim("hit");
 			}
@@ -521,14 +521,14 @@ public class BotManager : MonoBehaviour
 			if (anim.IsAnimating ())
 			{
 				// Если это анимация получения урона ничего не делаем
-				if ( ((AutoSpriteBase)anim).animations[anim.CurAnimIndex].name == "hit")
+				if ( anim.animations[anim.CurAnimIndex].name == "hit")
 				{
 					return;
 				}
 				else
 				{
 					// For some reason 'walk' radomly stops, so i check if we have to play it
-					if ( ((AutoSpriteBase)anim).animations[anim.CurAnimIndex].name != "walk")
+					if ( anim.animations[anim.CurAnimIndex].name != "walk")
 					{	
 						anim.PlayAnim("walk");	
 					}

@@ -20,7 +20,7 @@ public class Bullet : MonoBehaviour
 	
 	public void  Update()
 	{
-		transform.position += speed * direction*Time.deltaTime * new Vector3(1, 0, 0);
+		transform.position += speed * direction*Time.deltaTime * Vector3.right;
 	}
 	
 	public void OnTriggerEnter (Collider other)

@@ -39,12 +39,12 @@ public class CameraLayersDistance : MonoBehaviour {
 			{
 				if(outResult !=(outResult|(1<<i)))						// Cam does not have a layer
 				{
-					outResult			+=(int)Mathf.Pow(2,(float)i);	// Let's add it
+					outResult			+=(int)Mathf.Pow(2,i);	// Let's add it
 				}
 			}
 			else if(outResult==(outResult|(1<<i)))						// Mask does not have, but cam has a layer
 			{
-				outResult				-=(int)Mathf.Pow(2,(float)i);	// Let's remove a layer
+				outResult				-=(int)Mathf.Pow(2,i);	// Let's remove a layer
 			}
 		}
 		return outResult;

@@ -20,10 +20,7 @@ public class CloudRunner : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		MeshFilter tempFilter = gameObject.GetComponent<MeshFilter>();
-		Mesh tempMesh = tempFilter.sharedMesh;
-
-		var vertice = tempMesh.vertices[3];
+		var vertice = gameObject.GetComponent<MeshFilter>().sharedMesh.vertices[3];
 
 		cloudSqure = vertice.x*vertice.y;
 		width = vertice.x;

@@ -60,7 +60,7 @@ public class ComicScript : MonoBehaviour
 			scale = frames[curFrame].localScale;
 			
 			// Set normall(1, 1, 1) scale
-			frames[curFrame].localScale = new Vector3(1, 1, 1);
+			frames[curFrame].localScale = Vector3.one;
 			
 			// Экран может быть уже чем 768 (Это видно на динимикал скролинг)					
 			
@@ -75,7 +75,7 @@ public class ComicScript : MonoBehaviour
 			frames[curFrame].position = framePos;
 			
 			// Calculate Speed of scaling deltaScale/moveToTime
-			scaleSpd = (new Vector3(1, 1, 1) - scale) / moveToTime;
+			scaleSpd = (Vector3.one - scale) / moveToTime;
 			
 			// Calculate speed of position
 			posSpd = (frames[curFrame].position - pos) / moveToTime;

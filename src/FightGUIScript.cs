@@ -581,8 +581,6 @@ public class FightGUIScript : MonoBehaviour{
 	}
 	
 	public void drawTurret(){
-		bool r = true;
-		
 		float scale = Screen.height;
 		scale /=  768f;
 		if(scale>1)scale=1f;
@@ -592,7 +590,7 @@ public class FightGUIScript : MonoBehaviour{
 		
 		int posX = (int) (Screen.width - 116*scale);
 		int posY = (int) (Screen.height - 113*scale);
-		if(currentMoney < turret.price || turretBuilded1 == r || !enableTuret){
+		if(currentMoney < turret.price || turretBuilded1 || !enableTuret){
 			ss.background = turret.icon;
 			st.normal = ss;
 			GUI.Label (new Rect (posX, posY, turret.icon.width*scale, turret.icon.height*scale), string.Empty, st);

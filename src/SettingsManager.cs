@@ -2,14 +2,9 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public partial class SettingsManager : MonoBehaviour
+public class SettingsManager : MonoBehaviour
 {
-    public static int isSound;
-
-    static SettingsManager()
-    {
-        isSound = 1;
-    }
+    public static int isSound = 1;
 
     public static void loadSound()
     {

@@ -26,7 +26,7 @@ public class TakeYourHandOFF : MonoBehaviour
 			if (transform.GetChild (i).GetComponent(typeof (TakeYourHandOFF)) == null)
 				transform.GetChild (i).gameObject.AddComponent(typeof (TakeYourHandOFF));
 			else
-				((TakeYourHandOFF)transform.GetChild (i).GetComponent(typeof (TakeYourHandOFF))).gameObject.hideFlags =  HideFlags.HideInHierarchy;
+				transform.GetChild (i).gameObject.hideFlags =  HideFlags.HideInHierarchy;
 		gameObject.hideFlags = HideFlags.HideInHierarchy;
 	}
 	

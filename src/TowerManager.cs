@@ -33,7 +33,7 @@ public class TowerManager : MonoBehaviour
         	towerDestroyed();
         }
         playSound(beingHit);
-        Vector3 pos = new Vector3(0,0,0);
+        Vector3 pos = Vector3.zero;
         switch(tower.team)
         {
         	case 1:

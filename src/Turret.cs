@@ -115,7 +115,7 @@ public class TurretManager : MonoBehaviour
 		        length = (sellSize * turret.attackRange);
 					break;
 			}
-	        Ray ray = new Ray(transform.position + new Vector3(0,20,0), dir*new Vector3(1,0,0));
+	        Ray ray = new Ray(transform.position + new Vector3(0,20,0), dir*Vector3.right);
 	        if( Physics.Raycast(ray, out hit, length, mask) && firePause==0)
 	        {		
 			       	anim.PlayAnim("fire");

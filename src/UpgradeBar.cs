@@ -47,13 +47,13 @@ public class UpgradeBar : MonoBehaviour {
 				
 				if(fightFace.ourTeam == bot.team){
 					money = fightFace.currentMoney;
-					int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
-					int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
+					int hi = fightFace.botGradeHealth[bot.id - 1];
+					int di = fightFace.botGradeDamage[bot.id - 1];
 					bool showHealth = false;
 					bool showDamage = false;
 					
-					if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) showHealth = true;
-					if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) showDamage = true;
+					if(hi < bot.upHealth.Length && !(money < bot.upHealth[hi]) && fightFace.enableGradeHealth) showHealth = true;
+					if(di < bot.upDamage.Length && !(money < bot.upDamage[di]) && fightFace.enableGradeDamage) showDamage = true;
 								
 					if(showHealth && (showDamage == true)) {
 						damageObj.active = true;
@@ -101,13 +101,13 @@ public class UpgradeBar : MonoBehaviour {
 				damageObj.active = false;
 				healthObj.active = false;
 				money = fightFace.currentMoney;
-				int hi = ((int)fightFace.botGradeHealth[bot.id - 1]);
-				int di = ((int)fightFace.botGradeDamage[bot.id - 1]);
+				int hi = fightFace.botGradeHealth[bot.id - 1];
+				int di = fightFace.botGradeDamage[bot.id - 1];
 				bool showHealth = false;
 				bool showDamage = false;
 				
-				if(hi < bot.upHealth.Length && !(money < ((float)bot.upHealth[hi])) && fightFace.enableGradeHealth) showHealth = true;
-				if(di < bot.upDamage.Length && !(money < ((float)bot.upDamage[di])) && fightFace.enableGradeDamage) showDamage = true;
+				if(hi < bot.upHealth.Length && !(money < bot.upHealth[hi]) && fightFace.enableGradeHealth) showHealth = true;
+				if(di < bot.upDamage.Length && !(money < bot.upDamage[di]) && fightFace.enableGradeDamage) showDamage = true;
 				
 				if(showHealth && (showDamage == true)) {
 					damageObj.active = true;

@@ -33,7 +33,7 @@ public class WallManager : MonoBehaviour {
 			Destroy(gameObject);
 		}else{
 			playSound(beingHit);
-			float healthPerAnim = ((float)tower.hp);
+			float healthPerAnim = tower.hp;
 			healthPerAnim /= numAnims;
 			healthPerAnim = curHealth / healthPerAnim;
 			int animIndex = ((int)(numAnims - Mathf.Ceil(healthPerAnim)));

@@ -275,9 +275,7 @@ public class ObvobexConsoleRuntime : MonoBehaviour
 
             if (GUILayout.Button(new GUIContent("Collapse", "Collaps all foldouts"), GUILayout.Width(70))) 
             {
-                var temp = Console.entries;
-
-                foreach (var t in temp)
+                foreach (var t in Console.entries)
                     t.Value.open = false;
 
                 _scroll = Vector2.zero;
