@@ -45,7 +45,7 @@ public class FightTests : EngineTest
 	static void NoExceptions() { Assert.DoesNotContain(Host.log, l => l.Key == LogType.Exception || l.Key == LogType.Error); }
 
 	[Fact]
-	public void Job7_BriefingPauseRestartAndDrag()
+	public void BriefingPauseRestartAndDrag()
 	{
 		Host.Load("1_1");
 		Host.Frames(2);
@@ -83,7 +83,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job8_BuyBotsWalkFightDieAndPay()
+	public void BuyBotsWalkFightDieAndPay()
 	{
 		Start("1_1");
 		Click(60, 700);
@@ -131,7 +131,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job9_CoinsAreCollectedOrVanish()
+	public void CoinsAreCollectedOrVanish()
 	{
 		Start("1_1");
 		var coin = (Transform)Object.Instantiate(gui.enemyBots[0].GetComponent<BotManager>().coinPrefab, new Vector3(600, 400, -4), Quaternion.identity);
@@ -153,7 +153,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job10_UpgradeButtonsOverOurBots()
+	public void UpgradeButtonsOverOurBots()
 	{
 		Start("1_1");
 		Click(60, 700);
@@ -179,7 +179,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job11_MassSpellsHurtTheOtherSide()
+	public void MassSpellsHurtTheOtherSide()
 	{
 		Start("1_1");
 		var ours = Enumerable.Range(0, 10).Select(i => Spawn(gui.avalableBots[2], 300 + 250 * i).GetComponent<BotManager>()).ToArray();
@@ -204,7 +204,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job12_TurretsBuiltFiringAndDestroyed()
+	public void TurretsBuiltFiringAndDestroyed()
 	{
 		Start("1_1");
 		Click(958, 705);
@@ -230,7 +230,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job13_EnemySpawnerGradesAndSpells()
+	public void EnemySpawnerGradesAndSpells()
 	{
 		Start("1_1");
 		var fabric = Live("EnemySpawner")[0].GetComponent<BotFabric>();
@@ -261,7 +261,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job14_WallsAndTowersFall()
+	public void WallsAndTowersFall()
 	{
 		Start("1_1");
 		GameObject wall = Live("EnemyWall")[0];
@@ -293,7 +293,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job15_ResultStarsScoreAndNext()
+	public void ResultStarsScoreAndNext()
 	{
 		Start("1_1");
 		gui.totalCoinsCount = 10;
@@ -333,7 +333,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job16_MissionsEndTheirLevels()
+	public void MissionsEndTheirLevels()
 	{
 		var goals = new (string level, System.Action<FightGUIScript> meet)[]
 		{
@@ -373,7 +373,7 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
-	public void Job17_CloudsDriftAndWrap()
+	public void CloudsDriftAndWrap()
 	{
 		Start("1_1");
 		GameObject big = Live("Cloud1")[0], small = Live("Cloud3")[0];
