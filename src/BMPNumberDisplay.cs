@@ -66,9 +66,9 @@ public class BMPNumberDisplay : MonoBehaviour
 		var cur = num;
 		for (int i = (numDig - 1); i >= 0; i --)
 		{
-			var  temp = (int)Math.Pow (10, i);
-			var dig = cur / temp;
-			cur = cur % temp;
+			var  place = (int)Math.Pow (10, i);
+			var dig = cur / place;
+			cur = cur % place;
 			var number =  new NumberCL();
 			number.position = new Rect(pos, top, numbersTex[dig].width, numbersTex[dig].height);
 			number.texture = numbersTex[dig];

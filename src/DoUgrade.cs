@@ -73,16 +73,16 @@ public class DoUgrade : MonoBehaviour
 		
 		Transform upEff;
 	
-		foreach (var ua in bots)
+		foreach (var botObject in bots)
 		{
-			botInfo = (Bot)ua.GetComponent(typeof(Bot));
+			botInfo = (Bot)botObject.GetComponent(typeof(Bot));
 			
 			if (botInfo.id == bot.id)
 			{
 				botInfo.curGradeDamage = gui.botGradeDamage[bot.id-1];
 				botInfo.curGradeHealth = gui.botGradeHealth[bot.id-1];
 			
-				BotManager manager = (BotManager)ua.GetComponent(typeof(BotManager));
+				BotManager manager = (BotManager)botObject.GetComponent(typeof(BotManager));
 			
 				if (upType == UpgradeType.Health)
 					manager.curHealth = (int) (botInfo.hp * Bot.grade[botInfo.curGradeHealth]);
@@ -91,9 +91,9 @@ public class DoUgrade : MonoBehaviour
 				upEff = null;
 					
 				// Instatiate spark			
-				upEff = (Transform)Object.Instantiate(upgradeEffect, ua.transform.position + new Vector3(botAnim.width/2, 0, -1), Quaternion.identity);
+				upEff = (Transform)Object.Instantiate(upgradeEffect, botObject.transform.position + new Vector3(botAnim.width/2, 0, -1), Quaternion.identity);
 				
-				upEff.parent = ua.transform;
+				upEff.parent = botObject.transform;
 				
 				switch(upType)
 				{
